@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class UI_PauseBtnEvent : MonoBehaviour
+{
+	void	   Pause()
+	{
+		UI_DLG_Pause.Show();
+	}
+}
