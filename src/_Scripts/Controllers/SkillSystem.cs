@@ -4,6 +4,9 @@ using System.Collections.Generic;
 
 public class SkillSystem
 {
+    // 스킬 테이블의 type
+    public enum TYPE_SKILL { ACTIVE = 1, BUFF = 2, PASSIVE = 3 }
+
     //-----------------------------------------
     // 배운 스킬 정보
     // key : skill sn

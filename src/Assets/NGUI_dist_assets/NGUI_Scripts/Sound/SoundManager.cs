@@ -14,6 +14,7 @@ public class SoundManager : MonoBehaviour {
 	{
 		instance = this;
 		DontDestroyOnLoad(this);
+		Init();
 	}
 
 	public void Init()
