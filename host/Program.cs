@@ -10,6 +10,9 @@ static class Program
 	static int Main(string[] args)
 	{
 		Engine.output = Console.WriteLine;
+		// the data's numbers are written with "."; set after the engine has read the machine's country
+		System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		string save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) is string home && home != "" ? home : ".", ".dragonknights");
 		string script = null;
 		for (int i = 0; i < args.Length; i++)
@@ -52,7 +55,7 @@ static class Program
 		string[] a = rest.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		switch (w[0])
 		{
-			case "wait": Engine.Run(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture)); break;
+			case "wait": Engine.Run(float.Parse(rest)); break;
 			case "gui": Engine.ClickGui(rest); break;
 			case "type": Engine.TypeText(rest); break;
 			case "touch": Engine.Touch(float.Parse(a[0]), float.Parse(a[1])); break;

@@ -64,7 +64,7 @@ static class Scenes
 	{
 		Common();
 		Add<UI_RobbyMain>(null);
-		Add<UI_RobbyCharacter>(null, n: Jobs().Count);
+		Nest(Add<UI_RobbyCharacter>(null, n: Jobs().Count), "buyButton_control", "buyButtonPrice_control", "buyButtonPriceIcon_control");
 		Add<UI_DLG_Stat>(null);
 		Add<UI_DLG_Equip>(null, n: 4);
 		Add<UI_DLG_EquipChange>(null, c => c.itemSlotItem = equipSlot);
@@ -80,7 +80,7 @@ static class Scenes
 			{
 				s.gameObject.AddComponent<UIPanel>();
 				s.slotList = Enumerable.Range(1, MyEggSystem.EGG_MAX_GRADE).Select(g =>
-					Add<UI_DLG_Pet_IncubatingSlotGrade>(s.transform, "Grade" + g, e => e.grade = g)).ToArray();
+					Nest(Add<UI_DLG_Pet_IncubatingSlotGrade>(s.transform, "Grade" + g, e => e.grade = g), "object_Price", "control_PirceText")).ToArray();
 			});
 		});
 		Add<UI_DLG_Quest>(null, c => c.slotItemPrefab = questSlot);
@@ -91,7 +91,7 @@ static class Scenes
 				Set(u, "colorEnable", Color.white);
 				Set(u, "colorDisable", Color.gray);
 			})).ToArray()));
-		Add<UI_DLG_StartGame>(null, c =>
+		Nest(Add<UI_DLG_StartGame>(null, c =>
 		{
 			Set(c, "actList", Acts().Select(act => Add<UI_DLG_StartGame_Act>(c.transform, "Act" + act, a =>
 			{
@@ -101,7 +101,7 @@ static class Scenes
 			})).ToArray());
 			c.itemList = Rows("ITEM_PLAY").OrderBy(r => Int(r, 1)).Select(r =>
 				Add<UI_DLG_StartGame_PlayItem>(c.transform, "Item" + r[1], i => i.itemID = Int(r, 0))).ToArray();
-		});
+		}), "itemUseButton_control", "itemUseButton_text_control");
 		Add<UI_DLG_Charge_CMoney>(null);
 		Add<UI_DLG_Charge_GMoney>(null);
 		Add<UI_DLG_Charge_SMoney>(null, n: 4);
@@ -152,7 +152,9 @@ static class Scenes
 		Add<UI_DLG_Pause>(null);
 		Add<UI_DLG_Result>(null, n: 3);
 		Add<UI_DLG_ResultQuest>(null, c => c.slotItemPrefab = questSlot);
-		Add<UI_DLG_ResultItemBox>(null, c => c.effectBoxHit = boxHit);
+		UI_DLG_ResultItemBox box = Add<UI_DLG_ResultItemBox>(null, c => c.effectBoxHit = boxHit);
+		Nest(box, "itemBoxGroup", "itemCount", "itemDurability", "itemCurabilitySlider");
+		Nest(box, "itemGetGroup", "itemGetICON", "itemName");
 		Add<NGUI_MessagePopup>(null);
 		Add<gameCheat>(null, c => c.cheat = cheat);
 		Activate();
@@ -186,14 +188,17 @@ static class Scenes
 		Engine.RegisterResource("AudioController", sound.gameObject);
 
 		// the UI slots that the dialogs fill their lists with
-		equipSlot = Add<UI_DLG_EquipChange_SlotInfo>(prefabs, "EquipSlot").gameObject;
-		skillSlot = Add<UI_DLG_Skill_SlotInfo>(prefabs, "SkillSlot").gameObject;
+		var equip = Add<UI_DLG_EquipChange_SlotInfo>(prefabs, "EquipSlot");
+		Nest(equip, "buyButton_control", "buyButtonText_control");
+		Nest(equip, "itemEnchantObj", "itemEnchantLv_control");
+		equipSlot = Nest(equip, "itemLimitLVObj", "itemLimitLV_control").gameObject;
+		skillSlot = SkillSlot(prefabs, "SkillSlot").gameObject;
 		passiveSlot = Add<UI_DLG_Character_SlotInfo>(prefabs, "PassiveSlot", c =>
 		{
-			Add<UI_DLG_Skill_SlotInfo>(c.transform, "Skill1");
-			Add<UI_DLG_Skill_SlotInfo>(c.transform, "Skill2");
+			SkillSlot(c.transform, "Skill1");
+			SkillSlot(c.transform, "Skill2");
 		}).gameObject;
-		petSlot = Add<UI_DLG_Pet_PetSlotInfo>(prefabs, "PetSlot", c => c.gameObject.AddComponent<UIPanel>(), 5).gameObject;
+		petSlot = Nest(Add<UI_DLG_Pet_PetSlotInfo>(prefabs, "PetSlot", c => c.gameObject.AddComponent<UIPanel>(), 5), "object_btn_use", "control_btnText_use").gameObject;
 		eggSlot = Add<UI_DLG_Pet_EggSlotInfo>(prefabs, "EggSlot").gameObject;
 		eggSlot.GetComponent<UI_DLG_Pet_EggSlotInfo>().control_egg.gameObject.AddComponent<iTweenEvent>();
 		questSlot = Add<UI_DLG_Quest_SlotInfo>(prefabs, "QuestSlot").gameObject;
@@ -288,11 +293,12 @@ static class Scenes
 				int id = s.Key, type = Int(s.First(), 1);
 				if (type == 2)
 					Add<PlayerBuffObject>(buff, "Buff" + id, b => b.skillID = id);
-				if (type == 1)
+				// PlayerSkill uses only the skills it has an object for, buffs too; only the active ones shoot
+				if (type == 1 || type == 2)
 					Add<PlayerSkillObject>(skill, "Skill" + id, o =>
 					{
 						o.skillID = id;
-						o.lvList = s.Select(r => SkillLevel(id, Int(r, 2), o.transform)).ToArray();
+						o.lvList = s.Select(r => SkillLevel(id, type, Int(r, 2), o.transform)).ToArray();
 					});
 			}
 		});
@@ -303,9 +309,11 @@ static class Scenes
 
 	// a skill's level: 1011 an area around the player hit again and again, the others a volley over three lanes;
 	// kept far above until its shot puts it at the player
-	static GameObject SkillLevel(int id, int lv, Transform parent)
+	static GameObject SkillLevel(int id, int type, int lv, Transform parent)
 	{
 		GameObject go = At(Obj("Lv" + lv, parent), 0, 1000).gameObject;
+		if (type != 1)
+			return go;
 		if (id == 1011)
 		{
 			go.AddComponent<Skill1011>();
@@ -320,7 +328,29 @@ static class Scenes
 		return go;
 	}
 
+	static UI_DLG_Skill_SlotInfo SkillSlot(Transform parent, string name)
+	{
+		return Nest(Add<UI_DLG_Skill_SlotInfo>(parent, name), "learnButton_control", "learnPrice_control", "learnButtonText_control");
+	}
+
 	// ---- building blocks ----
+
+	// moves the children made for those fields into the group object (a button and its label)
+	static T Nest<T>(T c, string group, params string[] fields) where T : Component
+	{
+		Transform g = Child(c.transform, group);
+		foreach (string f in fields)
+			Child(c.transform, f).parent = g;
+		return c;
+	}
+
+	static Transform Child(Transform t, string name)
+	{
+		for (int i = 0; i < t.childCount; i++)
+			if (t.GetChild(i).name == name)
+				return t.GetChild(i);
+		return null;
+	}
 
 	static void Activate()
 	{
@@ -347,10 +377,7 @@ static class Scenes
 	// the child of that name, made if there is none
 	static Transform Obj(string name, Transform parent, bool reuse)
 	{
-		for (int i = 0; i < parent.childCount; i++)
-			if (parent.GetChild(i).name == name)
-				return parent.GetChild(i);
-		return Obj(name, parent).transform;
+		return Child(parent, name) ?? Obj(name, parent).transform;
 	}
 
 	// a component on a new object (a scene root where parent is null), set up by init, then its empty widget fields filled

@@ -21,7 +21,7 @@ public class BattleUnit : MonoBehaviour
 	public GameObject shadow;
 
 	// index-th projectile prefab (Player: shot power 0-4)
-	public GameObject[] projectileList;
+	public GameObject[] projectileList = new GameObject[0];
 	InstanciatePool[] objPool_Projectile;
 
 	protected virtual void Awake()
@@ -46,10 +46,6 @@ public class BattleUnit : MonoBehaviour
 
 	public void destroyProjectile(GameObject obj, int index)
 	{
-		// already back in the pool (hit and timeout in the same frame)
-		if (!obj.active)
-			return;
-
 		objPool_Projectile[index].Destroy(obj);
 	}
 
