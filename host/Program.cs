@@ -9,11 +9,13 @@ static class Program
 {
 	static int Main(string[] args)
 	{
+		Console.OutputEncoding = System.Text.Encoding.UTF8;
 		Engine.output = Console.WriteLine;
 		// the data's numbers are written with "."; set after the engine has read the machine's country
 		System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
-		string save = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile) is string home && home != "" ? home : ".", ".dragonknights");
+		string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
+		string save = Path.Combine(home == "" ? "." : home, ".dragonknights");
 		string script = null;
 		for (int i = 0; i < args.Length; i++)
 		{
@@ -56,7 +58,8 @@ static class Program
 		switch (w[0])
 		{
 			case "wait": Engine.Run(float.Parse(rest)); break;
-			case "gui": Engine.ClickGui(rest); break;
+			// some of the cheat panel's labels end in a space
+			case "gui": Engine.ClickGui(rest); Engine.ClickGui(rest + " "); break;
 			case "type": Engine.TypeText(rest); break;
 			case "touch": Engine.Touch(float.Parse(a[0]), float.Parse(a[1])); break;
 			case "release": Engine.Release(); break;
@@ -69,6 +72,14 @@ static class Program
 					target.SendMessage(a[1], int.TryParse(a[2], out int n) ? n : (object)string.Join(" ", a.Skip(2)));
 				else
 					target.SendMessage(a[1]);
+				break;
+			case "pos":
+				Transform t = Find(a[0])?.transform;
+				if (t == null)
+					Console.WriteLine("no object: " + a[0]);
+				else
+					Console.WriteLine(a[0] + " at " + t.position.x.ToString("0.0") + " " + t.position.y.ToString("0.0")
+						+ (t.lossyScale.x == 1 ? "" : " scale " + t.lossyScale.x.ToString("0.0")));
 				break;
 			case "show":
 				if (a.Length == 0)
@@ -95,8 +106,8 @@ static class Program
 		return list.Where(go => go.activeSelf).ToList();
 	}
 
-	// "a/b[1]/c": by name from a root, [i] for the i-th of several active same-named ones
-	public static GameObject Find(string path)
+	// "a/b[1]/c": by name from a scene root (or, for the first name, any active object of that name), [i] for the i-th of several active same-named ones
+	static GameObject Find(string path)
 	{
 		GameObject go = null;
 		foreach (string part in path.Split('/'))
@@ -128,7 +139,11 @@ static class Program
 		if (go.GetComponent<UILabel>() is UILabel label)
 			Console.WriteLine(path + " = " + label.text.Replace("\n", "\\n"));
 		if (go.GetComponent<UISprite>() is UISprite sprite)
-			Console.WriteLine(path + " = " + sprite.spriteName);
+			Console.WriteLine(path + " = " + sprite.spriteName + (sprite.color.Equals(Color.white) ? "" : " " + sprite.color));
+		if (go.GetComponent<UISlider>() is UISlider slider)
+			Console.WriteLine(path + " = " + slider.sliderValue.ToString("0.00"));
+		if (go.GetComponent<AudioSource>() is AudioSource sound)
+			Console.WriteLine(path + " = " + (sound.isPlaying ? "playing" : "stopped") + (sound.mute ? ", muted" : ""));
 		foreach (GameObject child in Children(go.transform))
 			Show(child, path + "/" + Named(child, go.transform));
 	}

@@ -150,7 +150,8 @@ static class Scenes
 		});
 		Add<UI_PauseBtnEvent>(null);
 		Add<UI_DLG_Pause>(null);
-		Add<UI_DLG_Result>(null, n: 3);
+		Add<UI_DLG_Result>(null, c => c.starObjectList = Enumerable.Range(0, 3).Select(i =>
+			Add<UISprite>(c.transform, "starObjectList", s => s.spriteName = "star").gameObject).ToArray());
 		Add<UI_DLG_ResultQuest>(null, c => c.slotItemPrefab = questSlot);
 		UI_DLG_ResultItemBox box = Add<UI_DLG_ResultItemBox>(null, c => c.effectBoxHit = boxHit);
 		Nest(box, "itemBoxGroup", "itemCount", "itemDurability", "itemCurabilitySlider");
@@ -180,11 +181,12 @@ static class Scenes
 
 		// the resource that PlayerData instantiates: a blank AudioSource for every sound the game plays
 		SoundManager sound = Add<SoundManager>(prefabs, "AudioController");
+		Transform bgm = Obj("BGM", sound.transform).transform, effect = Obj("Effect", sound.transform).transform;
 		foreach (string s in new[] { "bgm_lobby", "bgm_stage_1" })
-			Add<AudioSource>(Obj("BGM", sound.transform, true), s);
+			Add<AudioSource>(bgm, s);
 		foreach (string s in new[] { "box_damage", "ui_pointup", "ui_quest_clear", "ui_star", "boss_appearance", "boss_attack", "boss_dead",
 			"boss_dead2", "meteo_shot", "monster_damage", "player_attack", "player_itemget", "player_move", "player_skill_start", "warning" })
-			Add<AudioSource>(Obj("Effect", sound.transform, true), s);
+			Add<AudioSource>(effect, s);
 		Engine.RegisterResource("AudioController", sound.gameObject);
 
 		// the UI slots that the dialogs fill their lists with
@@ -220,7 +222,7 @@ static class Scenes
 
 		players = Jobs().Select(job => MakePlayer(job, shots)).ToArray();
 
-		pets = Rows("PET").Select(r => Add<Pet>(prefabs, "Pet" + r[0], p =>
+		pets = Rows("PET").Select(r => NoHpBar(Add<Pet>(prefabs, "Pet" + r[0], p =>
 		{
 			p.petID = Int(r, 0);
 			p.tag = "PET";
@@ -229,7 +231,7 @@ static class Scenes
 			Box(p.gameObject, 1, 1);
 			p.petAnimation = Add<BoneAnimation>(p.transform, "Body");
 			At(Obj("projectileStartPos", p.petAnimation.transform), 0.5f, 0);
-		})).ToArray();
+		}))).ToArray();
 
 		// NPCs by id, type 10 the bosses
 		var list = new List<GameObject>();
@@ -302,9 +304,18 @@ static class Scenes
 					});
 			}
 		});
+		NoHpBar(p);
 		At(p.projectileStartPos, 1, 0);
-		At(p.petPosition, -1.5f, 1);
+		At(p.petPosition, -1.5f, 0.5f);
 		return p;
+	}
+
+	// only NPCs show an HP bar (BattleUnit allows none)
+	static T NoHpBar<T>(T unit) where T : BattleUnit
+	{
+		UnityEngine.Object.DestroyImmediate(unit.guiHpProgress.gameObject);
+		unit.guiHpProgress = null;
+		return unit;
 	}
 
 	// a skill's level: 1011 an area around the player hit again and again, the others a volley over three lanes;
@@ -372,12 +383,6 @@ static class Scenes
 		else
 			go.transform.parent = parent;
 		return go;
-	}
-
-	// the child of that name, made if there is none
-	static Transform Obj(string name, Transform parent, bool reuse)
-	{
-		return Child(parent, name) ?? Obj(name, parent).transform;
 	}
 
 	// a component on a new object (a scene root where parent is null), set up by init, then its empty widget fields filled

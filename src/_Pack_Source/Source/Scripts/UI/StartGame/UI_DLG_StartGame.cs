@@ -145,8 +145,6 @@ public class UI_DLG_StartGame : MonoBehaviour
 			return;	
 		}
 		
-		// 실제로 돈을 감소시키고 lastbuy에 추가 시킨다.
-		PlayerData.BuyItem( itemList[selected_playItemType].itemData );
 		// UI에는 사용하기로 한 상태로 나오도록 설정
 		use_playItem[selected_playItemType] = true;
 		UpdateUI();
