@@ -59,7 +59,7 @@ static class Program
 		{
 			case "wait": Engine.Run(float.Parse(rest)); break;
 			// some of the cheat panel's labels end in a space
-			case "gui": Engine.ClickGui(rest); Engine.ClickGui(rest + " "); break;
+			case "gui": Engine.ClickGui(rest); break;
 			case "type": Engine.TypeText(rest); break;
 			case "touch": Engine.Touch(float.Parse(a[0]), float.Parse(a[1])); break;
 			case "release": Engine.Release(); break;
