@@ -1,4 +1,4 @@
-// Stand-in for the Google Play billing (GoogleIABManager) and Swarm store plug-ins (not served): no purchase is paid; only a test may set testPaid.
+// Stand-in for the Google Play billing (GoogleIABManager) and Swarm store plug-ins (not served): no purchase is paid.
 using System;
 using UnityEngine;
 
@@ -11,9 +11,6 @@ public class GoogleIABManager
 {
 	public static GoogleIABManager instance = new GoogleIABManager();
 
-	// only tests set this: purchases then succeed
-	public static bool testPaid;
-
 	public void Initialize(string publicKey, Action onSuccess, Action<string> onFailed)
 	{
 		Debug.Log("GoogleIABManager.Initialize: no billing service here");
@@ -21,11 +18,8 @@ public class GoogleIABManager
 
 	public void PurchaseProduct(string productId, Action<GooglePurchase> onBought, Action<string> onFailed)
 	{
-		Debug.Log("GoogleIABManager.PurchaseProduct " + productId + (testPaid ? ": paid (test)" : ": unpaid"));
-		if (testPaid)
-			onBought(new GooglePurchase { productId = productId });
-		else
-			onFailed("unpaid: no billing service here");
+		Debug.Log("GoogleIABManager.PurchaseProduct " + productId + ": unpaid");
+		onFailed("unpaid: no billing service here");
 	}
 }
 

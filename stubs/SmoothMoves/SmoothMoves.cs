@@ -1,4 +1,4 @@
-// Stand-in for the SmoothMoves bone animation plug-in (not served): keeps the clip playing; bones are the descendant transforms of that name.
+// Stand-in for the SmoothMoves bone animation plug-in (not served): nothing is animated, so no clip plays and no trigger fires; bones are the descendant transforms of that name.
 using UnityEngine;
 
 namespace SmoothMoves
@@ -13,12 +13,8 @@ namespace SmoothMoves
 
 	public class BoneAnimation : MonoBehaviour
 	{
-		public string playingClip;
-		UserTriggerDelegate userTriggerDelegate;
-
 		public void Play(string clipName)
 		{
-			playingClip = clipName;
 		}
 
 		public Transform GetBoneTransform(string boneName)
@@ -42,7 +38,6 @@ namespace SmoothMoves
 
 		public void RegisterUserTriggerDelegate(UserTriggerDelegate triggerDelegate)
 		{
-			userTriggerDelegate += triggerDelegate;
 		}
 	}
 }

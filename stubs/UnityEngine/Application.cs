@@ -12,7 +12,6 @@ namespace UnityEngine
 
 		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static string loadedLevelName { get { return Engine.loadedLevel; } }
 
 		public static void LoadLevel(string name) { Engine.RequestLoad(name, false); }
 		public static void LoadLevelAsync(string name) { Engine.RequestLoad(name, false); }

@@ -6,7 +6,7 @@ namespace UnityEngine
 		public Ray ScreenPointToRay(Vector3 position)
 		{
 			Vector3 p = transform.position;
-			return new Ray(new Vector3(p.x + position.x, p.y + position.y, p.z), new Vector3(0f, 0f, 1f));
+			return new Ray(new Vector3(p.x + position.x, p.y + position.y, p.z));
 		}
 	}
 }

@@ -1,27 +1,24 @@
 // Stand-in for Unity's Component, Behaviour and MonoBehaviour (no Unity here): shortcuts to the GameObject, enabled, coroutines.
 using System;
 using System.Collections;
-using System.Reflection;
 
 namespace UnityEngine
 {
 	public class Component : Object
 	{
-		internal GameObject gameObject_;
+		public GameObject gameObject { get; internal set; }
+		public Transform transform { get { return gameObject.transform; } }
 
-		public GameObject gameObject { get { return gameObject_; } internal set { gameObject_ = value; } }
-		public Transform transform { get { return gameObject_.transform; } }
+		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
+		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 
-		public override string name { get { return gameObject_.name; } set { gameObject_.name = value; } }
-		public string tag { get { return gameObject_.tag; } set { gameObject_.tag = value; } }
+		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
+		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
+		public T GetComponentInChildren<T>() where T : Component { return gameObject.GetComponentInChildren<T>(); }
+		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject.GetComponentsInChildren<T>(); }
 
-		public T GetComponent<T>() where T : Component { return gameObject_.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject_.GetComponent(type); }
-		public T GetComponentInChildren<T>() where T : Component { return gameObject_.GetComponentInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : Component { return gameObject_.GetComponentsInChildren<T>(); }
-
-		public void SendMessage(string methodName) { gameObject_.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { gameObject_.SendMessage(methodName, value); }
+		public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
+		public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
@@ -44,13 +41,12 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			MethodInfo m = Engine.FindMethod(GetType(), methodName, 0);
-			if (m == null)
+			if (!(Engine.Call(this, methodName) is IEnumerator routine))
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;
 			}
-			return Engine.StartCoroutine(this, (IEnumerator)m.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null), methodName);
+			return Engine.StartCoroutine(this, routine, methodName);
 		}
 
 		public void StopCoroutine(string methodName)

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public Color color = Color.white;
 		internal Renderer owner;
 
-		public Material() { }
 		public Material(Material source) { if (source != null) { color = source.color; name = source.name; } }
 	}
 
@@ -21,7 +20,6 @@ namespace UnityEngine
 		public Material material
 		{
 			get { if (_material == null || _material.owner != this) _material = new Material(_material) { owner = this }; return _material; }
-			set { _material = value; }
 		}
 
 		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
@@ -52,7 +50,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		Dictionary<string, AnimationClip> clips = new Dictionary<string, AnimationClip>();
-		string playing;
 
 		public void AddClip(AnimationClip clip, string newName) { clips[newName] = clip; }
 
@@ -63,11 +60,10 @@ namespace UnityEngine
 				Debug.LogWarning("The animation state " + animation + " could not be played because it couldn't be found!");
 				return false;
 			}
-			playing = animation;
 			return true;
 		}
 
-		public void Stop(string name) { if (playing == name) playing = null; }
+		public void Stop(string name) { }
 	}
 
 	public class RenderTexture : Object

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
@@ -19,7 +18,6 @@ namespace UnityEngine
 
 		internal static double time;
 		internal static int frameCount;
-		internal static string loadedLevel = "";
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static List<Collider> colliders = new List<Collider>();
@@ -35,7 +33,7 @@ namespace UnityEngine
 		static Queue<KeyValuePair<string, bool>> pendingLoads = new Queue<KeyValuePair<string, bool>>();
 		static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
 		static HashSet<string> pendingClicks = new HashSet<string>();
-		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>(new PairComparer());
+		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
 		static bool inEndPhase;
 
@@ -66,7 +64,6 @@ namespace UnityEngine
 			typedText = null;
 			time = 0; frameCount = 0;
 			exceptionCount = 0; errorCount = 0;
-			loadedLevel = "";
 			Seed(0);
 		}
 
@@ -132,8 +129,6 @@ namespace UnityEngine
 
 		// ---- world ----
 
-		internal static void Register(GameObject go) { objects.Add(go); }
-
 		static bool Runs(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }
 
 		// Awake for every component of the active part of the tree that has not had it
@@ -149,7 +144,7 @@ namespace UnityEngine
 				}
 			}
 			foreach (Transform child in go.transform.children.ToArray())
-				if (child.gameObject.activeSelf) Activate(child.gameObject);
+				Activate(child.gameObject);
 		}
 
 		internal static void ActivationChanged(GameObject go)
@@ -159,18 +154,8 @@ namespace UnityEngine
 				Activate(go);
 				return;
 			}
-			var stopped = new HashSet<MonoBehaviour>();
-			CollectBehaviours(go, stopped);
 			foreach (Coroutine c in coroutines)
-				if (stopped.Contains(c.owner)) c.done = true;
-		}
-
-		static void CollectBehaviours(GameObject go, HashSet<MonoBehaviour> set)
-		{
-			foreach (Component c in go.components)
-				if (c is MonoBehaviour b) set.Add(b);
-			foreach (Transform child in go.transform.children)
-				CollectBehaviours(child.gameObject, set);
+				if (!c.owner.gameObject.activeInHierarchy) c.done = true;
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -244,7 +229,6 @@ namespace UnityEngine
 				{
 					foreach (GameObject go in objects.ToArray())
 						if (!go.destroyed && go.transform._parent == null && !go.dontDestroyOnLoad) DestroyGameObject(go);
-					loadedLevel = load.Key;
 				}
 				try { scenes[load.Key](); }
 				catch (Exception e) { Debug.LogException(e); }
@@ -286,16 +270,12 @@ namespace UnityEngine
 				foreach (Component c in go.components.ToArray())
 				{
 					if (!(c is MonoBehaviour b)) continue;
-					MethodInfo m = FindMethod(b.GetType(), name, 1);
-					object[] args = { value };
-					if (m == null || (!hasValue && FindMethod(b.GetType(), name, 0) != null))
-					{
-						m = FindMethod(b.GetType(), name, 0);
-						args = new object[0];
-					}
+					// the form that matches the call, else the other one
+					MethodInfo m0 = FindMethod(b.GetType(), name, 0), m1 = FindMethod(b.GetType(), name, 1);
+					MethodInfo m = hasValue ? m1 ?? m0 : m0 ?? m1;
 					if (m == null) continue;
 					received = true;
-					if (Invoke(b, m, args) is IEnumerator e) StartCoroutine(b, e, name);
+					if (Invoke(b, m, m == m1 ? new[] { value } : new object[0]) is IEnumerator e) StartCoroutine(b, e, name);
 				}
 			}
 			if (!received) Debug.LogError("SendMessage " + name + " has no receiver!");
@@ -348,7 +328,7 @@ namespace UnityEngine
 			{
 				Coroutine c = coroutines[i];
 				if (c.done) continue;
-				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
+				if (c.owner.destroyed) { c.done = true; continue; }
 				bool due = c.endOfFrame
 					? endPhase && (c.yieldFrame < frameCount || !c.yieldedInEndPhase)
 					: !endPhase && c.yieldFrame < frameCount && time + 1e-6 >= c.resumeTime;
@@ -361,9 +341,9 @@ namespace UnityEngine
 
 		static void CheckTriggers()
 		{
-			var live = colliders.FindAll(c => !c.destroyed && c.enabled && c.gameObject.activeInHierarchy);
+			var live = colliders.FindAll(c => c.live);
 			var boxes = live.ConvertAll(c => c.bounds);
-			var now = new HashSet<(Collider, Collider)>(new PairComparer());
+			var now = new HashSet<(Collider, Collider)>();
 			var entered = new List<(Collider, Collider)>();
 			for (int i = 0; i < live.Count; i++)
 				for (int j = i + 1; j < live.Count; j++)
@@ -386,12 +366,6 @@ namespace UnityEngine
 			if (go.destroyed || !go.activeInHierarchy) return;
 			foreach (Component c in go.components.ToArray())
 				if (c is MonoBehaviour b && !b.destroyed) Call(b, "OnTriggerEnter", other);
-		}
-
-		sealed class PairComparer : IEqualityComparer<(Collider, Collider)>
-		{
-			public bool Equals((Collider, Collider) a, (Collider, Collider) b) { return ReferenceEquals(a.Item1, b.Item1) && ReferenceEquals(a.Item2, b.Item2); }
-			public int GetHashCode((Collider, Collider) p) { return RuntimeHelpers.GetHashCode(p.Item1) * 31 + RuntimeHelpers.GetHashCode(p.Item2); }
 		}
 	}
 

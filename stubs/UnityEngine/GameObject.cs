@@ -14,17 +14,13 @@ namespace UnityEngine
 		public int layer;
 		public bool activeSelf { get; internal set; }
 
-		public GameObject() : this("New Game Object") { }
-
-		public GameObject(string name) : this(name, true) { }
-
-		internal GameObject(string name, bool register)
+		public GameObject(string name)
 		{
 			this.name = name;
 			activeSelf = true;
 			_transform = new Transform();
 			Attach(_transform);
-			if (register) Engine.Register(this);
+			Engine.objects.Add(this);
 		}
 
 		internal void Attach(Component c)

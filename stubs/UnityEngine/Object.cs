@@ -45,11 +45,10 @@ namespace UnityEngine
 
 		static GameObject CloneTree(GameObject go, Transform parent, Dictionary<object, object> map)
 		{
-			var clone = new GameObject(go.name, false);
+			var clone = new GameObject(go.name);
 			clone.tag = go.tag;
 			clone.layer = go.layer;
 			clone.activeSelf = go.activeSelf;
-			Engine.Register(clone);
 			map[go] = clone;
 			map[go.transform] = clone.transform;
 			clone.transform.localPosition = go.transform.localPosition;
@@ -77,9 +76,9 @@ namespace UnityEngine
 		{
 			for (Type t = from.GetType(); t != typeof(Object); t = t.BaseType)
 			{
+				if (t == typeof(Component) || t == typeof(MonoBehaviour)) continue;
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (t == typeof(Component) || t == typeof(MonoBehaviour)) continue;
 					Type ft = f.FieldType;
 					if (ft.IsGenericType && ft.GetGenericTypeDefinition() != typeof(List<>) && !typeof(IDictionary).IsAssignableFrom(ft) && typeof(IEnumerable).IsAssignableFrom(ft)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));

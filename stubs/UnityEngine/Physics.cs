@@ -7,6 +7,9 @@ namespace UnityEngine
 	{
 		public bool enabled = true;
 
+		// takes part in triggers and OverlapSphere
+		internal bool live { get { return !destroyed && enabled && gameObject.activeInHierarchy; } }
+
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 
 		// the ray goes along z (Camera.ScreenPointToRay): a hit where its x,y lie in the box ahead of it
@@ -42,7 +45,7 @@ namespace UnityEngine
 			var hits = new List<Collider>();
 			foreach (Collider c in Engine.colliders)
 			{
-				if (c.destroyed || !c.enabled || !c.gameObject.activeInHierarchy) continue;
+				if (!c.live) continue;
 				Bounds b = c.bounds;
 				float dx = Dist(position.x, b.min.x, b.max.x), dy = Dist(position.y, b.min.y, b.max.y), dz = Dist(position.z, b.min.z, b.max.z);
 				if (dx * dx + dy * dy + dz * dz <= radius * radius) hits.Add(c);
@@ -55,17 +58,13 @@ namespace UnityEngine
 
 	public static class LayerMask
 	{
-		static readonly Dictionary<string, int> layers = new Dictionary<string, int>
-		{
-			{ "Default", 0 }, { "TransparentFX", 1 }, { "Ignore Raycast", 2 }, { "Water", 4 }, { "GUI", 8 }, { "DROPITEM_COIN", 9 },
-		};
+		// the layers that the game names; -1 for another, as in Unity
+		static readonly Dictionary<string, int> layers = new Dictionary<string, int> { { "GUI", 8 }, { "DROPITEM_COIN", 9 } };
 
-		// another name gets the next free number, kept for the run
 		public static int NameToLayer(string layerName)
 		{
 			int n;
-			if (!layers.TryGetValue(layerName, out n)) layers[layerName] = n = 4 + layers.Count;
-			return n;
+			return layers.TryGetValue(layerName, out n) ? n : -1;
 		}
 	}
 }

@@ -4,15 +4,13 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeOutBounce, easeOutSine }
-	public enum LoopType { none, loop, pingPong }
+	public enum EaseType { easeOutBounce, easeOutSine }	// easing is linear
+	public enum LoopType { none, pingPong }
 
 	enum Method { MoveAdd, MoveFrom, Scale, Punch, Color }
 
 	Method method;
 	float time = 1f;
-	bool islocal;
-	public EaseType easetype = EaseType.linear;	// kept; easing is linear
 	LoopType looptype = LoopType.none;
 	float elapsed;
 
@@ -49,8 +47,6 @@ public class iTween : MonoBehaviour
 		iTween tween = target.AddComponent<iTween>();
 		tween.method = method;
 		if (args.Contains("time")) tween.time = System.Convert.ToSingle(args["time"]);
-		if (args.Contains("islocal")) tween.islocal = (bool)args["islocal"];
-		if (args.Contains("easetype")) tween.easetype = (EaseType)args["easetype"];
 		if (args.Contains("looptype")) tween.looptype = (LoopType)args["looptype"];
 
 		Transform t = target.transform;
@@ -62,8 +58,8 @@ public class iTween : MonoBehaviour
 			break;
 		case Method.MoveFrom:
 			tween.from = (Vector3)args["position"];
-			tween.to = tween.islocal ? t.localPosition : t.position;
-			tween.SetPosition(tween.from);
+			tween.to = t.position;
+			t.position = tween.from;
 			break;
 		case Method.Scale:
 			tween.from = t.localScale;
@@ -90,10 +86,8 @@ public class iTween : MonoBehaviour
 		elapsed += Time.deltaTime;
 		float cycles = time > 0f ? elapsed / time : 1f;
 		bool finished = looptype == LoopType.none && cycles >= 1f;
-		float p;
-		if (finished) p = 1f;
-		else if (looptype == LoopType.pingPong) { p = cycles % 2f; if (p > 1f) p = 2f - p; }
-		else p = cycles % 1f;
+		float p = looptype == LoopType.none ? Mathf.Min(cycles, 1f) : cycles % 2f;
+		if (p > 1f) p = 2f - p;	// pingPong on its way back
 
 		Apply(p);
 		if (finished)
@@ -105,11 +99,11 @@ public class iTween : MonoBehaviour
 		switch (method)
 		{
 		case Method.MoveAdd:
-			SetPosition(GetPosition() + amount * (p - applied));
+			transform.position = transform.position + amount * (p - applied);
 			applied = p;
 			break;
 		case Method.MoveFrom:
-			SetPosition(Vector3.Lerp(from, to, p));
+			transform.position = Vector3.Lerp(from, to, p);
 			break;
 		case Method.Scale:
 			transform.localScale = Vector3.Lerp(from, to, p);
@@ -128,9 +122,6 @@ public class iTween : MonoBehaviour
 			break;
 		}
 	}
-
-	Vector3 GetPosition() { return islocal ? transform.localPosition : transform.position; }
-	void SetPosition(Vector3 v) { if (islocal) transform.localPosition = v; else transform.position = v; }
 }
 
 // Stand-in for iTween's iTweenEvent (a tween set up on an object in the editor): Play gives the object a short scale punch.
