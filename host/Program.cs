@@ -13,7 +13,6 @@ static class Program
 		Engine.output = Console.WriteLine;
 		// the data's numbers are written with "."; set after the engine has read the machine's country
 		System.Globalization.CultureInfo.DefaultThreadCurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
-		System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
 		string home = Environment.GetFolderPath(Environment.SpecialFolder.UserProfile);
 		string save = Path.Combine(home == "" ? "." : home, ".dragonknights");
 		string script = null;
@@ -99,14 +98,14 @@ static class Program
 	{
 		var list = new List<GameObject>();
 		if (t == null)
-			list.AddRange(Scenes.Roots());
+			list.AddRange(Engine.Roots());
 		else
 			for (int i = 0; i < t.childCount; i++)
 				list.Add(t.GetChild(i).gameObject);
 		return list.Where(go => go.activeSelf).ToList();
 	}
 
-	// "a/b[1]/c": by name from a scene root (or, for the first name, any active object of that name), [i] for the i-th of several active same-named ones
+	// "a/b[1]/c": by name from a root, [i] for the i-th of several active same-named ones
 	static GameObject Find(string path)
 	{
 		GameObject go = null;
@@ -120,8 +119,7 @@ static class Program
 				name = part.Substring(0, open);
 				index = int.Parse(part.Substring(open + 1, part.Length - open - 2));
 			}
-			go = Children(go?.transform).Where(c => c.name == name).ElementAtOrDefault(index)
-				?? (go == null && index == 0 ? GameObject.Find(name) : null);
+			go = Children(go?.transform).Where(c => c.name == name).ElementAtOrDefault(index);
 			if (go == null)
 				return null;
 		}

@@ -7,16 +7,14 @@ using System.Reflection;
 using SmoothMoves;
 using UnityEngine;
 
-static class Scenes
+public static class Scenes
 {
 	public const string First = "_Scene_Splash";
 	public static bool cheat;
 
-	// the roots of the scene being built, inactive until it is whole (Awake reads the fields); also where "show" and paths start
+	// the roots of the scene being built, inactive until it is whole (Awake reads the fields)
 	static readonly List<GameObject> building = new List<GameObject>();
-	static readonly List<GameObject> roots = new List<GameObject>();
 
-	static readonly Dictionary<string, TextAsset> tables = new Dictionary<string, TextAsset>();
 	static Transform prefabs;
 	static Player[] players;
 	static Pet[] pets;
@@ -24,13 +22,8 @@ static class Scenes
 	static GameObject[] npcs, bosses, warnings, drops;
 	static GameObject equipSlot, skillSlot, passiveSlot, petSlot, eggSlot, questSlot, boxHit;
 
-	public static IEnumerable<GameObject> Roots() { return roots.Where(r => r != null); }
-
 	public static void Register()
 	{
-		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Data"), "*.txt"))
-			tables[Path.GetFileNameWithoutExtension(file)] = new TextAsset(File.ReadAllText(file));
-
 		GameObject root = new GameObject("Prefabs");
 		root.SetActive(false);
 		UnityEngine.Object.DontDestroyOnLoad(root);
@@ -41,11 +34,9 @@ static class Scenes
 		Engine.RegisterScene("_Scene_Robby", Lobby);
 		Engine.RegisterScene("_Scene_Loading", Loading);
 		Engine.RegisterScene("_Scene_InGame", InGame);
-		for (int act = 1; act <= 3; act++)
-		{
-			int a = act;
-			Engine.RegisterScene("_Scene_InGame_Act" + a, () => { Add<Renderer>(null, "Act" + a + "_Background"); Activate(); });
-		}
+		// the acts' own scenes hold only their backgrounds, which no script reads
+		foreach (int act in Acts())
+			Engine.RegisterScene("_Scene_InGame_Act" + act, () => { });
 	}
 
 	// ---- the scenes ----
@@ -53,9 +44,7 @@ static class Scenes
 	static void Splash()
 	{
 		Common();
-		DataManager data = Add<DataManager>(null);
-		foreach (FieldInfo f in typeof(DataManager).GetFields().Where(f => f.FieldType == typeof(TextAsset)))
-			f.SetValue(data, Table(f.Name.Substring("TextAsset_".Length).Replace("PATTER", "PATTERN")));
+		LoadTables(Add<DataManager>(null));
 		Add<SplashScreen>(null);
 		Activate();
 	}
@@ -367,8 +356,6 @@ static class Scenes
 	{
 		foreach (GameObject go in building)
 			go.SetActive(true);
-		roots.RemoveAll(r => r == null);
-		roots.AddRange(building);
 		building.Clear();
 	}
 
@@ -461,7 +448,14 @@ static class Scenes
 
 	// ---- the data tables ----
 
-	static TextAsset Table(string name) { return tables[name]; }
+	// each TextAsset_ field gets the table of its name (PATTER is PATTERN); the tests load theirs so too
+	public static void LoadTables(DataManager data)
+	{
+		foreach (FieldInfo f in typeof(DataManager).GetFields().Where(f => f.FieldType == typeof(TextAsset)))
+			f.SetValue(data, Table(f.Name.Substring("TextAsset_".Length).Replace("PATTER", "PATTERN")));
+	}
+
+	static TextAsset Table(string name) { return new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", name + ".txt"))); }
 
 	static List<string[]> Rows(string table) { return new CsvReader().LoadCsvFromTextAsset(Table(table)); }
 

@@ -1,10 +1,6 @@
 // The in-process tests' set-up: the data tables loaded once, then an empty world and a new player (job 1) for each test.
-using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 [assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
@@ -18,17 +14,13 @@ public abstract class GameTest
 		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
 		Engine.phoneCountry = "us";
 		Engine.output = log.Add;
-		// as the host's splash scene: each TextAsset_ field gets the table of its name (PATTER is PATTERN)
-		DataManager data = new GameObject("DataManager").AddComponent<DataManager>();
-		foreach (FieldInfo f in typeof(DataManager).GetFields().Where(f => f.FieldType == typeof(TextAsset)))
-			f.SetValue(data, new TextAsset(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data",
-				f.Name.Substring("TextAsset_".Length).Replace("PATTER", "PATTERN") + ".txt"))));
+		DataManager data = Make<DataManager>();
+		Scenes.LoadTables(data);
 		data.Load();
 	}
 
 	protected GameTest()
 	{
-		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		Engine.Reset();
 		log.Clear();
 		PlayerData._userInfo = new UserInfo();
@@ -40,8 +32,8 @@ public abstract class GameTest
 		PlayerData._characterList.CreateCharacter(1);
 	}
 
-	protected static T Make<T>(string name = null) where T : Component
+	protected static T Make<T>() where T : Component
 	{
-		return new GameObject(name ?? typeof(T).Name).AddComponent<T>();
+		return new GameObject(typeof(T).Name).AddComponent<T>();
 	}
 }

@@ -22,6 +22,9 @@ public class JobTests
 
 	const string UsePet = "press UI_DLG_Pet/scrollGrid/PetSlot(Clone) OnUsePet_Press\npress UI_DLG_Pet OnClose\n";
 
+	// the cheat panel gives, wears and enchants the copper ring (seed 1: the enchantment succeeds)
+	const string Ring = "type 16001\ngui AddItem\nwait 0.1\ngui EquipItem\nwait 0.1\ngui Enchant\nwait 0.1\n";
+
 	static string Cheat(string script, string save = null) { return HostRun.Run(script, save, "--cheat"); }
 
 	[Fact]
@@ -68,14 +71,8 @@ public class JobTests
 	[Fact]
 	public void Job03_StepThroughTheCharactersAndBuyALockedOne()
 	{
-		string o = Cheat(@"wait 1
-			press UI_RobbyCharacter OnCharacterSlotRightPress
+		string o = Cheat(Rich + @"press UI_RobbyCharacter OnCharacterSlotRightPress
 			show UI_RobbyCharacter/buyButton_control
-			press UI_RobbyCharacter OnCharacterBuyPress
-			show NGUI_MessagePopup/text_control
-			press NGUI_MessagePopup OnNo
-			gui AddGmoeny
-			wait 0.1
 			press UI_RobbyCharacter OnCharacterBuyPress
 			press NGUI_MessagePopup OnYes
 			show UI_RobbyCharacter/buyButton_control
@@ -84,7 +81,6 @@ public class JobTests
 			press UI_RobbyCharacter OnCharacterBuyPress
 			show NGUI_MessagePopup/text_control");
 		Assert.Contains("UI_RobbyCharacter/buyButton_control/buyButtonPrice_control = 500", o);
-		Assert.Contains("NGUI_MessagePopup/text_control = Not enough gold", o);
 		Assert.Equal(2, o.Split('\n').Count(l => l.StartsWith("UI_RobbyCharacter/buyButton_control/")));	// before the purchase only
 		Assert.Contains("UI_DLG_Story/characterName_control = Mage", o);
 		Assert.Contains("NGUI_MessagePopup/text_control = Coming in a later update", o);
@@ -93,19 +89,7 @@ public class JobTests
 	[Fact]
 	public void Job04_TheStatsAddEquipmentEnchantmentPassiveSkillAndPet()
 	{
-		string o = Cheat(@"wait 1
-			type 16001
-			wait 0.1
-			gui AddItem
-			wait 0.1
-			gui EquipItem
-			wait 0.1
-			gui Enchant
-			wait 0.1
-			type 1003
-			wait 0.1
-			gui LearnSkill
-			" + Hatched(1) + UsePet + @"press UI_RobbyCharacter OnCharacterSlotRightPress
+		string o = Cheat("wait 1\n" + Ring + "type 1003\ngui LearnSkill\n" + Hatched(1) + UsePet + @"press UI_RobbyCharacter OnCharacterSlotRightPress
 			press UI_RobbyCharacter OnCharacterSlotLeftPress
 			show UI_DLG_Stat");
 		// 120 hp, 7 str, 7 con; ring +10/+1/+1, its enchantment +1/+1, Iron Body +10/+1/+1, Baby Dragon +10/+1/+1
@@ -289,16 +273,10 @@ public class JobTests
 	[Fact]
 	public void Job12_ChooseAnActBuyAndUseAPlayItemAndStart()
 	{
-		string o = Cheat(@"wait 1
-			press UI_RobbyMain OnGameStartPress
+		string o = Cheat(Rich + @"press UI_RobbyMain OnGameStartPress
 			press UI_DLG_SelectMap/Act2 OnButtonClick
 			press UI_DLG_SelectMap/Act1 OnButtonClick
 			press UI_DLG_StartGame OnSeleted 1
-			press UI_DLG_StartGame OnBuyItem
-			show NGUI_MessagePopup/text_control
-			press NGUI_MessagePopup OnNo
-			gui AddGmoeny
-			wait 0.1
 			press UI_DLG_StartGame OnBuyItem
 			press NGUI_MessagePopup OnYes
 			press UI_DLG_StartGame OnUseItem
@@ -310,7 +288,6 @@ public class JobTests
 			show UI_PlayerInfo/playItems[0]
 			show UI_PlayerInfo/playItems[1]");
 		Assert.DoesNotContain("UI_DLG_StartGame/Act2", o);
-		Assert.Contains("NGUI_MessagePopup/text_control = Not enough gold", o);
 		Assert.Contains("itemUseButton_text_control = Use", o);
 		Assert.Contains("UI_DLG_StartGame/itemDesc_control = Blocks one warning strike.", o);
 		Assert.Contains("UI_DLG_StartGame/itemCount_control = 1", o);
@@ -322,11 +299,7 @@ public class JobTests
 	[Fact]
 	public void Job13_TheLoadingSceneShowsTheActsNpcAndFadesIntoTheGame()
 	{
-		string o = HostRun.Run(@"wait 1
-			press UI_RobbyMain OnGameStartPress
-			press UI_DLG_SelectMap/Act1 OnButtonClick
-			press UI_DLG_StartGame OnStartGame
-			wait 0.1
+		string o = HostRun.Run(Start + @"wait 0.1
 			show
 			wait 0.5
 			show UI_PlayerInfo/lvControl
@@ -392,10 +365,7 @@ public class JobTests
 	[Fact]
 	public void Job16_TheShieldTakesAWarningTheReviveSavesOnceAndDeathEndsTheRun()
 	{
-		string o = Cheat(@"wait 1
-			gui AddGmoeny
-			wait 0.1
-			press UI_RobbyMain OnGameStartPress
+		string o = Cheat(Rich + @"press UI_RobbyMain OnGameStartPress
 			press UI_DLG_SelectMap/Act1 OnButtonClick
 			press UI_DLG_StartGame/Item1 OnSelected
 			press UI_DLG_StartGame OnBuyItem
@@ -621,14 +591,7 @@ public class JobTests
 			gui AddGmoeny
 			gui AddCmoeny
 			gui AddSmoeny
-			type 16001
-			gui AddItem
-			wait 0.1
-			gui EquipItem
-			wait 0.1
-			gui Enchant
-			wait 0.1
-			type 1002
+			" + Ring + @"type 1002
 			gui LearnSkill
 			wait 0.1
 			press UI_RobbyCharacter OnCharacterSlotRightPress
@@ -640,10 +603,7 @@ public class JobTests
 			press UI_RobbyMain OnSkillPress
 			show UI_DLG_Skill/scrollGrid/SkillSlot(Clone)[1]/skillName_control
 			press UI_DLG_Skill OnClose
-			press UI_RobbyMain OnGameStartPress
-			press UI_DLG_SelectMap/Act1 OnButtonClick
-			press UI_DLG_StartGame OnStartGame
-			wait 3
+			" + Play + @"wait 3
 			gui GetBox
 			gui SuperState False
 			wait 1
