@@ -140,6 +140,8 @@ static class Program
 			Console.WriteLine(path + " = " + sprite.spriteName + (sprite.color.Equals(Color.white) ? "" : " " + sprite.color));
 		if (go.GetComponent<UISlider>() is UISlider slider)
 			Console.WriteLine(path + " = " + slider.sliderValue.ToString("0.00"));
+		if (go.GetComponent<NGUI_FontLocalization>() is NGUI_FontLocalization fonts)
+			Console.WriteLine(path + " = " + fonts.font.name);
 		if (go.GetComponent<AudioSource>() is AudioSource sound)
 			Console.WriteLine(path + " = " + (sound.isPlaying ? "playing" : "stopped") + (sound.mute ? ", muted" : ""));
 		foreach (GameObject child in Children(go.transform))

@@ -166,7 +166,10 @@ public static class Scenes
 
 	static void BuildPrefabs()
 	{
-		font = Add<NGUI_FontLocalization>(prefabs, "UIFont", f => f.font = f.gameObject.AddComponent<UIFont>()).GetComponent<UIFont>();
+		// the UI's font, with one for each language (filled as widgets), kept across loads
+		NGUI_FontLocalization fonts = Add<NGUI_FontLocalization>(null, "UIFont");
+		font = fonts.gameObject.AddComponent<UIFont>();
+		UnityEngine.Object.DontDestroyOnLoad(fonts.gameObject);
 
 		// the resource that PlayerData instantiates: a blank AudioSource for every sound the game plays
 		SoundManager sound = Add<SoundManager>(prefabs, "AudioController");

@@ -189,8 +189,6 @@ public class JobTests
 			press NGUI_MessagePopup OnYes
 			press UI_DLG_Pet/scrollGrid/Incubator/Grade4 OnButtonPress
 			press UI_DLG_Pet OnClose
-			press UI_RobbyMain UpdateCharcterMoneyInfo
-			show UI_RobbyMain
 			press UI_RobbyCharacter OnCharacterSlotRightPress
 			press UI_RobbyCharacter OnCharacterSlotLeftPress", save);
 		Assert.Contains("control_eggBirthTime = 00:04:5", o);
@@ -199,17 +197,18 @@ public class JobTests
 		Assert.Contains("PetSlot(Clone)/control_name = Baby Dragon", o);
 		Assert.Contains("PetSlot(Clone)/control_lv = LV2", o);
 		Assert.Contains("PetSlot(Clone)/object_btn_use/control_btnText_use = Put away", o);
-		Assert.Contains("UI_RobbyMain/cMoney_control = 94", o);
-		Assert.Contains("UI_RobbyMain/gMoney_control = 900", o);
-		Assert.Contains("UI_RobbyMain/stars_control = 9", o);
 
 		// the grade 4 egg started incubating over an hour ago: the next start hatches it
 		string eggs = Path.Combine(save, "_eggSystem");
 		string started = System.DateTime.Now.AddMinutes(-61).ToString(System.Globalization.CultureInfo.InvariantCulture);
 		FileLoader.SaveFile(eggs, System.Text.RegularExpressions.Regex.Replace(FileLoader.LoadFile(eggs, true),
 			"\"startIncubatingDate\":\"[^\"]*\"", "\"startIncubatingDate\":\"" + started + "\""), true);
-		o = HostRun.Run("wait 1.5\npress UI_RobbyMain OnPetPress\nwait 0.1\nshow UI_DLG_Pet/scrollGrid", save);
+		o = HostRun.Run("wait 1.5\nshow UI_RobbyMain\npress UI_RobbyMain OnPetPress\nwait 0.1\nshow UI_DLG_Pet/scrollGrid", save);
 		Assert.Contains("PetSlot(Clone)[1]/control_name = Elder Dragon", o);
+		// what the eggs, the hatching at once, the feeding and the level-up cost, as saved
+		Assert.Contains("UI_RobbyMain/cMoney_control = 94", o);
+		Assert.Contains("UI_RobbyMain/gMoney_control = 900", o);
+		Assert.Contains("UI_RobbyMain/stars_control = 9", o);
 		Directory.Delete(save, true);
 	}
 
@@ -558,14 +557,15 @@ public class JobTests
 	}
 
 	[Theory]
-	[InlineData("kr", "기사")]
-	[InlineData("jp", "ナイト")]
-	[InlineData("cn", "骑士")]
-	[InlineData("fr", "Knight")]
-	public void Job22_StringsInThePhonesLanguage(string country, string knight)
+	[InlineData("kr", "기사", "kr")]
+	[InlineData("jp", "ナイト", "jp")]
+	[InlineData("cn", "骑士", "cn")]
+	[InlineData("fr", "Knight", "en")]
+	public void Job22_StringsAndFontInThePhonesLanguage(string country, string knight, string font)
 	{
-		string o = HostRun.Run("wait 1\nshow UI_DLG_Story", null, "--country", country);
+		string o = HostRun.Run("wait 1\nshow UI_DLG_Story\nshow UIFont", null, "--country", country);
 		Assert.Contains("UI_DLG_Story/characterName_control = " + knight, o);
+		Assert.Contains("UIFont = font_" + font + "\n", o);
 	}
 
 	[Fact]
@@ -596,7 +596,9 @@ public class JobTests
 			wait 0.1
 			press UI_RobbyCharacter OnCharacterSlotRightPress
 			press UI_RobbyCharacter OnCharacterSlotLeftPress
-			press UI_RobbyMain UpdateCharcterMoneyInfo
+			press UI_RobbyMain OnGMoneyChargePress
+			press UI_DLG_Charge_GMoney OnBuyItem_Slot1
+			press UI_DLG_Charge_GMoney OnClose
 			show UI_RobbyMain
 			show UI_DLG_Equip/equipSlotIconList[2]
 			show UI_DLG_Stat/stat_hp
@@ -620,8 +622,8 @@ public class JobTests
 			gui Stop
 			wait 8
 			press UI_DLG_Result OnClose");
-		Assert.Contains("UI_RobbyMain/gMoney_control = 1000", o);
-		Assert.Contains("UI_RobbyMain/cMoney_control = 100", o);
+		Assert.Contains("UI_RobbyMain/gMoney_control = 2000", o);	// and 1 crystal exchanged
+		Assert.Contains("UI_RobbyMain/cMoney_control = 99", o);
 		Assert.Contains("UI_RobbyMain/sMoney_control = 100", o);
 		Assert.Contains("UI_RobbyMain/stars_control = 10", o);
 		Assert.Contains("UI_DLG_Equip/equipSlotIconList[2] = item_16001", o);
