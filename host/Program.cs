@@ -68,9 +68,9 @@ static class Program
 				if (target == null)
 					Console.WriteLine("no object: " + a[0]);
 				else if (a.Length > 2)
-					target.SendMessage(a[1], int.TryParse(a[2], out int n) ? n : (object)string.Join(" ", a.Skip(2)));
+					target.SendMessageUpwards(a[1], int.TryParse(a[2], out int n) ? n : (object)string.Join(" ", a.Skip(2)));
 				else
-					target.SendMessage(a[1]);
+					target.SendMessageUpwards(a[1]);
 				break;
 			case "pos":
 				Transform t = Find(a[0])?.transform;

@@ -52,10 +52,12 @@ public static class Scenes
 	static void Lobby()
 	{
 		Common();
-		Add<UI_RobbyMain>(null);
-		Nest(Add<UI_RobbyCharacter>(null, n: Jobs().Count), "buyButton_control", "buyButtonPrice_control", "buyButtonPriceIcon_control");
+		UI_RobbyMain main = Add<UI_RobbyMain>(null);
+		// what a locked character must not reach: the lobby's buttons that start a game, open the skills and the passive skills, and the equipment
+		UI_RobbyCharacter characters = Nest(Add<UI_RobbyCharacter>(null, init: c => c.lockDisabledObjects = new[] { "GameStartButton", "SkillButton", "CharacterButton" }
+			.Select(b => Obj(b, main.transform)).ToArray(), n: Jobs().Count), "buyButton_control", "buyButtonPrice_control", "buyButtonPriceIcon_control");
 		Add<UI_DLG_Stat>(null);
-		Add<UI_DLG_Equip>(null, n: 4);
+		characters.lockDisabledObjects = characters.lockDisabledObjects.Append(Add<UI_DLG_Equip>(null, n: 4).gameObject).ToArray();
 		Add<UI_DLG_EquipChange>(null, c => c.itemSlotItem = equipSlot);
 		Add<UI_DLG_Story>(null);
 		Add<UI_DLG_Skill>(null, c => c.skillSlotItem = skillSlot);

@@ -9,7 +9,7 @@ public class JobTests
 	const string Rich = "wait 1\ngui AddGmoeny\ngui AddCmoeny\nwait 0.1\n";
 
 	// act 1 started from the lobby
-	const string Play = "press UI_RobbyMain OnGameStartPress\npress UI_DLG_SelectMap/Act1 OnButtonClick\npress UI_DLG_StartGame OnStartGame\n";
+	const string Play = "press UI_RobbyMain/GameStartButton OnGameStartPress\npress UI_DLG_SelectMap/Act1 OnButtonClick\npress UI_DLG_StartGame OnStartGame\n";
 	const string Start = "wait 1\n" + Play;
 
 	// an egg of that grade bought with the cheat's crystals, incubated and hatched at once; the pet dialog stays open
@@ -32,9 +32,9 @@ public class JobTests
 	{
 		string o = HostRun.Run(@"wait 1
 			show
-			press UI_RobbyMain OnSkillPress
+			press UI_RobbyMain/SkillButton OnSkillPress
 			show UI_DLG_Skill/scrollGrid/SkillSlot(Clone)[0]/skillName_control
-			press UI_RobbyMain OnGameStartPress
+			press UI_RobbyMain/GameStartButton OnGameStartPress
 			show UI_DLG_SelectMap/Act1");
 		Assert.Contains("UI_RobbyMain/gMoney_control = 0", o);
 		Assert.Contains("UI_RobbyMain/stars_control = 0", o);
@@ -71,18 +71,25 @@ public class JobTests
 	[Fact]
 	public void Job03_StepThroughTheCharactersAndBuyALockedOne()
 	{
-		string o = Cheat(Rich + @"press UI_RobbyCharacter OnCharacterSlotRightPress
-			show UI_RobbyCharacter/buyButton_control
-			press UI_RobbyCharacter OnCharacterBuyPress
+		const string StartAndEquip = "press UI_RobbyMain/GameStartButton OnGameStartPress\npress UI_DLG_Equip OnEquipChange_Ring\n";
+		string o = Cheat(Rich + "press UI_RobbyCharacter OnCharacterSlotRightPress\nshow UI_RobbyCharacter/buyButton_control\n" + StartAndEquip
+			+ @"press UI_RobbyCharacter OnCharacterBuyPress
 			press NGUI_MessagePopup OnYes
 			show UI_RobbyCharacter/buyButton_control
 			show UI_DLG_Story/characterName_control
+			" + StartAndEquip + @"show UI_DLG_SelectMap/Act1
+			show UI_DLG_EquipChange/scrollGrid/EquipSlot(Clone)/itemIcon_control
 			press UI_RobbyCharacter OnCharacterSlotRightPress
 			press UI_RobbyCharacter OnCharacterBuyPress
 			show NGUI_MessagePopup/text_control");
 		Assert.Contains("UI_RobbyCharacter/buyButton_control/buyButtonPrice_control = 500", o);
 		Assert.Equal(2, o.Split('\n').Count(l => l.StartsWith("UI_RobbyCharacter/buyButton_control/")));	// before the purchase only
 		Assert.Contains("UI_DLG_Story/characterName_control = Mage", o);
+		// the Mage not bought can't be started or equipped; bought, she can
+		Assert.Equal(new[] { "no object: UI_RobbyMain/GameStartButton", "no object: UI_DLG_Equip", "no object: UI_RobbyCharacter/buyButton_control" },
+			o.Split('\n').Where(l => l.StartsWith("no object")));
+		Assert.Contains("UI_DLG_SelectMap/Act1/", o);
+		Assert.Contains("EquipSlot(Clone)/itemIcon_control = item_16001", o);
 		Assert.Contains("NGUI_MessagePopup/text_control = Coming in a later update", o);
 	}
 
@@ -133,7 +140,7 @@ public class JobTests
 	public void Job06_LearnAndLevelUpActiveBuffAndPassiveSkills()
 	{
 		string o = Cheat(@"wait 1
-			press UI_RobbyMain OnSkillPress
+			press UI_RobbyMain/SkillButton OnSkillPress
 			press UI_DLG_Skill/scrollGrid/SkillSlot(Clone)[1] OnLearnButtonPress
 			show NGUI_MessagePopup/text_control
 			press NGUI_MessagePopup OnNo
@@ -144,7 +151,7 @@ public class JobTests
 			press UI_DLG_Skill/scrollGrid/SkillSlot(Clone)[0] OnLearnButtonPress
 			press NGUI_MessagePopup OnYes
 			show UI_DLG_Skill
-			press UI_RobbyMain OnCharacterPress
+			press UI_RobbyMain/CharacterButton OnCharacterPress
 			press UI_DLG_Character/scrollGrid/PassiveSlot(Clone)/Skill1 OnLearnButtonPress
 			press NGUI_MessagePopup OnYes
 			show UI_DLG_Character
@@ -272,7 +279,7 @@ public class JobTests
 	[Fact]
 	public void Job12_ChooseAnActBuyAndUseAPlayItemAndStart()
 	{
-		string o = Cheat(Rich + @"press UI_RobbyMain OnGameStartPress
+		string o = Cheat(Rich + @"press UI_RobbyMain/GameStartButton OnGameStartPress
 			press UI_DLG_SelectMap/Act2 OnButtonClick
 			press UI_DLG_SelectMap/Act1 OnButtonClick
 			press UI_DLG_StartGame OnSeleted 1
@@ -364,7 +371,7 @@ public class JobTests
 	[Fact]
 	public void Job16_TheShieldTakesAWarningTheReviveSavesOnceAndDeathEndsTheRun()
 	{
-		string o = Cheat(Rich + @"press UI_RobbyMain OnGameStartPress
+		string o = Cheat(Rich + @"press UI_RobbyMain/GameStartButton OnGameStartPress
 			press UI_DLG_SelectMap/Act1 OnButtonClick
 			press UI_DLG_StartGame/Item1 OnSelected
 			press UI_DLG_StartGame OnBuyItem
@@ -413,11 +420,11 @@ public class JobTests
 			wait 40
 			show UI_PlayerInfo/stageClearTextControl
 			wait 10
-			press UI_DLG_Result OnClose
+			press UI_DLG_Result/button_goToNext OnClose
 			wait 30
 			press UI_DLG_ResultItemBox OnClose
 			wait 1
-			press UI_RobbyMain OnGameStartPress
+			press UI_RobbyMain/GameStartButton OnGameStartPress
 			show UI_DLG_SelectMap
 			press UI_DLG_SelectMap/Act1 OnButtonClick
 			show UI_DLG_StartGame/Act1");
@@ -506,7 +513,7 @@ public class JobTests
 	{
 		string o = HostRun.Run(MiddleLane + @"wait 80
 			show UI_DLG_Result
-			press UI_DLG_Result OnClose
+			press UI_DLG_Result/button_goToNext OnClose
 			wait 0.5
 			show UI_DLG_ResultQuest
 			wait 20
@@ -577,7 +584,7 @@ public class JobTests
 			press UI_MoveKeyEvent OnMoveKeyDown
 			press UI_MoveKeyEvent OnMoveKeyDown
 			wait 20
-			press UI_DLG_Result OnClose
+			press UI_DLG_Result/button_goToNext OnClose
 			wait 10");
 		Assert.Equal(new[] { "Init", "ShowAds", "ShowAds", "HideAds", "ShowAds", "ShowFullAds", "ShowAds" },
 			o.Split('\n').Where(l => l.Contains("AdmobManager.CallStatic ")).Select(l => l.Split("CallStatic ")[1].Split('(')[0]));
@@ -602,7 +609,7 @@ public class JobTests
 			show UI_RobbyMain
 			show UI_DLG_Equip/equipSlotIconList[2]
 			show UI_DLG_Stat/stat_hp
-			press UI_RobbyMain OnSkillPress
+			press UI_RobbyMain/SkillButton OnSkillPress
 			show UI_DLG_Skill/scrollGrid/SkillSlot(Clone)[1]/skillName_control
 			press UI_DLG_Skill OnClose
 			" + Play + @"wait 3
@@ -620,8 +627,8 @@ public class JobTests
 			gui QuestAllComplete
 			wait 0.1
 			gui Stop
-			wait 8
-			press UI_DLG_Result OnClose");
+			wait 10
+			press UI_DLG_Result/button_goToNext OnClose");
 		Assert.Contains("UI_RobbyMain/gMoney_control = 2000", o);	// and 1 crystal exchanged
 		Assert.Contains("UI_RobbyMain/cMoney_control = 99", o);
 		Assert.Contains("UI_RobbyMain/sMoney_control = 100", o);

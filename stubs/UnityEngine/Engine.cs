@@ -262,12 +262,14 @@ namespace UnityEngine
 			catch (Exception e) { Debug.LogException(e); return null; }
 		}
 
-		internal static void SendMessage(GameObject go, string name, object value, bool hasValue)
+		// upwards: to the object, then to each of its parents (SendMessageUpwards)
+		internal static void SendMessage(GameObject go, string name, object value, bool hasValue, bool upwards = false)
 		{
 			bool received = false;
-			if (go.activeInHierarchy)
+			for (GameObject at = go; at != null; at = upwards ? at.transform.parent?.gameObject : null)
 			{
-				foreach (Component c in go.components.ToArray())
+				if (!at.activeInHierarchy) continue;
+				foreach (Component c in at.components.ToArray())
 				{
 					if (!(c is MonoBehaviour b)) continue;
 					// the form that matches the call, else the other one

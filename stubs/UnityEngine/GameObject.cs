@@ -122,6 +122,10 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
 
+		public void SendMessageUpwards(string methodName) { Engine.SendMessage(this, methodName, null, false, true); }
+
+		public void SendMessageUpwards(string methodName, object value) { Engine.SendMessage(this, methodName, value, true, true); }
+
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
