@@ -58,7 +58,7 @@ public class JobTests
 			press UI_DLG_EquipChange/scrollGrid/EquipSlot(Clone) OnChangeEquipPress
 			press UI_RobbyCharacter OnCharacterSlotRightPress
 			press UI_RobbyCharacter OnCharacterSlotLeftPress", save);
-		Assert.DoesNotContain("gMoney", File.ReadAllText(Path.Combine(save, "_userInfo")));
+		Assert.DoesNotContain("gMoney", File.ReadAllText(Path.Combine(save, "_userInfo"), System.Text.Encoding.Unicode));
 
 		string o = HostRun.Run("wait 1\nshow", save);
 		Assert.Contains("UI_RobbyMain/gMoney_control = 800", o);
