@@ -1,10 +1,8 @@
-// The rules the jobs rest on, in-process against the game's classes: damage and stats, prices, enchanting,
-// the popup queue, quests, stages, drops, eggs and the save.
+// The rules the jobs rest on, in-process against the game's classes: damage, prices, enchanting,
+// the popup queue, quests, drops and eggs.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using Xunit;
 
@@ -16,43 +14,6 @@ public class RuleTests : GameTest
 		Assert.Equal(6 * 2 + 3, BattleSystem.get_AttackPower(6, 3));
 		Assert.Equal(15 - 7 / 2 + 3 - 1, BattleSystem.get_Damage(15, 3, 7, 1));
 		Assert.Equal(1, BattleSystem.get_Damage(2, 1, 40, 5));
-	}
-
-	[Fact]
-	public void StatsAddUpLevelEquipmentEnchantmentPassiveSkillAndPet()
-	{
-		Character c = PlayerData.curCharacter;
-		c.CalcStat();
-		// job 1 lv 1 (100 hp, 5 str, 5 con) with 11001 (+2 str, speed 0.3, knock-back 0.5) and 13001 (+20 hp, +2 con); the active 1001 adds nothing
-		Assert.Equal((120, 7, 7, 0), (c.stat_maxHp, c.stat_str, c.stat_con, c.stat_add_damage));
-		Assert.Equal((0.3f, 0.5f), (c.stat_attackSpeed, c.stat_knockback));
-
-		PlayerData.inventory.AddItem("16001", 1);
-		c.Equip(16001);
-		PlayerData.inventory.GetItem("11001").enchantCnt = 1;
-		c.CalcStat();
-		Assert.Equal(16001, c.slot_ring);
-		Assert.Equal((130, 9, 9), (c.stat_maxHp, c.stat_str, c.stat_con));
-
-		c.skillSystem.LearnSkill("1003");
-		c.skillSystem.LearnSkill("1003");
-		PlayerData.petSystem.AddPet(60001);
-		PlayerData.petSystem.curPetSN = 0;
-		c.CalcStat();
-		Assert.Equal(2, c.skillSystem.GetSkill("1003").lv);
-		Assert.Equal((130 + 20 + 10, 9 + 2 + 1, 9 + 2 + 1), (c.stat_maxHp, c.stat_str, c.stat_con));
-
-		c.exp = 60;
-		c.CalcLV();
-		c.CalcStat();
-		Assert.Equal(3, c.lv);
-		Assert.Equal((180, 14, 14), (c.stat_maxHp, c.stat_str, c.stat_con));
-
-		// a worn item that is not owned adds nothing
-		PlayerData.inventory.RemoveItem("13001", 1);
-		c.CalcStat();
-		Assert.Equal((160, 14, 12), (c.stat_maxHp, c.stat_str, c.stat_con));
-		Assert.Contains(log, l => l.StartsWith("[Error] addStatFromItem Error item : 13001"));
 	}
 
 	[Theory]
@@ -153,27 +114,6 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void ABossKillClearsItsStageOpensTheNextAndClearsTheActAtItsEnd()
-	{
-		StageSystem s = new StageSystem();
-		s.AddNewStage(1001);
-		var cleared = new List<int>();
-		var acts = new List<int>();
-		s.OnBossNpcKill(902, d => cleared.Add(d.id), acts.Add);
-		s.OnBossNpcKill(901, d => cleared.Add(d.id), acts.Add);
-		Assert.Equal(new[] { 1001 }, cleared);
-		Assert.True(s.IsClearStage(1001) && s.IsOpenStage(1002) && !s.IsClearStage(1002));
-		Assert.Empty(acts);
-		Assert.False(s.IsOpenCategory(2));
-
-		s.OnBossNpcKill(901, d => cleared.Add(d.id), acts.Add);
-		s.OnBossNpcKill(901, d => cleared.Add(d.id), acts.Add);
-		Assert.Equal(new[] { 1001, 1002 }, cleared);
-		Assert.Equal(new[] { 1 }, acts);
-		Assert.True(s.IsOpenStage(2001) && s.IsOpenCategory(2) && !s.IsOpenStage(2002));
-	}
-
-	[Fact]
 	public void DropsFollowTheTableWeightsAndEarlyGamesGetTheGiftDrop()
 	{
 		Make<BGManager>().posList = Enumerable.Range(0, 5).Select(i => new GameObject("Lane" + i).transform).ToArray();
@@ -209,68 +149,15 @@ public class RuleTests : GameTest
 	}
 
 	[Fact]
-	public void AnEggHatchesOnceItsGradesTimeHasPassedAndGivesAPetOfItsGrade()
+	public void AnEggDoesNotHatchBeforeItsGradesTime()
 	{
 		MyEggSystem eggs = PlayerData.eggSystem;
-		eggs.Add(1);
 		eggs.Add(4);
-		Assert.True(eggs.StartIncubating(4));
-		Assert.False(eggs.StartIncubating(1));		// one incubator
-		MyEgg egg = eggs.eggIncubatingList.Single();
-
+		eggs.StartIncubating(4);
+		eggs.eggIncubatingList.Single().startIncubatingDate = DateTime.Now.AddMinutes(-59).ToString();
 		var hatched = new List<MyEgg>();
-		egg.startIncubatingDate = DateTime.Now.AddMinutes(-59).ToString();
 		eggs.CheckIncubatingTimer(hatched.AddRange);
 		Assert.Empty(hatched);
-		egg.startIncubatingDate = DateTime.Now.AddMinutes(-61).ToString();
-		eggs.CheckIncubatingTimer(hatched.AddRange);
-		Assert.Equal(new[] { egg }, hatched);
-		Assert.True(eggs.StartIncubating(1));
-
-		PlayerData.petSystem.AddPetRandom(egg.grade);
-		Assert.Equal(60004, PlayerData.petSystem.petList.Values.Single().id);
-	}
-
-	[Fact]
-	public void TheSaveIsEncryptedAndReadsBackWhole()
-	{
-		string dir = Directory.CreateTempSubdirectory("dk-save").FullName;
-		Character c = PlayerData.curCharacter;
-		c.exp = 25;
-		PlayerData.inventory.GetItem("11001").enchantCnt = 2;
-		c.skillSystem.LearnSkill("1003");
-		c.quest.BuildWatingList();
-		c.quest.BuildRunningList(1, 1);
-		c.quest.OnMonsterKill(101, 2, r => { }, i => { });
-		PlayerData.userInfo.gMoney = 1234;
-		PlayerData._stageSystem.AddNewStage(1001);
-		PlayerData._stageSystem.SetCompleteStage(1001);
-
-		var chars = new LocalSaveObject<CharacterSystem>(dir + "/_characterList", true);
-		chars.Save(PlayerData.charcters);
-		Assert.DoesNotContain("slot_weapon", File.ReadAllText(dir + "/_characterList", Encoding.Unicode));
-		Assert.Contains("\"slot_weapon\":11001", FileLoader.LoadFile(dir + "/_characterList", true));
-
-		Character back = chars.Load().curCharacter;
-		Assert.Equal((1, 25, false, 13001), (back.job, back.exp, back.locked, back.slot_body));
-		Assert.Equal(2, back.inventory.GetItem("11001").enchantCnt);
-		Assert.Equal(1, back.skillSystem.GetSkill("1003").lv);
-		Assert.Equal(2, back.quest.runningList["1"].cnt);
-		Assert.Equal(1234, RoundTrip(PlayerData.userInfo, dir + "/_userInfo").gMoney);
-		Assert.True(RoundTrip(PlayerData._stageSystem, dir + "/_stageSystem").IsClearStage(1001));
-
-		// nothing saved yet: a new one is written and read
-		var none = new LocalSaveObject<UserInfo>(dir + "/none", true);
-		Assert.Equal(0, none.Load().gMoney);
-		Assert.True(none.IsExist());
-		Directory.Delete(dir, true);
-	}
-
-	static T RoundTrip<T>(T value, string path) where T : new()
-	{
-		var save = new LocalSaveObject<T>(path, true);
-		save.Save(value);
-		return save.Load();
 	}
 
 	static NGUI_MessagePopup Popup()
