@@ -5,7 +5,7 @@ using System.Collections.Generic;
 public class SkillSystem
 {
     // 스킬 테이블의 type
-    public enum TYPE_SKILL { ACTIVE = 1, BUFF = 2, PASSIVE = 3 }
+    public enum TYPE_SKILL { PASSIVE = 3 }
 
     //-----------------------------------------
     // 배운 스킬 정보
