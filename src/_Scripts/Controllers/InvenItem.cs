@@ -1,7 +1,7 @@
-// an item in the inventory (saved)
+// 인벤토리의 아이템 (저장됨)
 public class InvenItem
 {
-	public int id;
-	public int cnt;
-	public int enchantCnt;
+    public int id;
+    public int cnt;
+    public int enchantCnt;
 }

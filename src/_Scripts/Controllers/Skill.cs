@@ -1,6 +1,6 @@
-// a learnt skill (saved)
+// 배운 스킬 (저장됨)
 public class Skill
 {
-	public int id;
-	public int lv;
+    public int id;
+    public int lv;
 }
