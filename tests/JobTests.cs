@@ -238,6 +238,7 @@ public class JobTests
 			press UI_RobbyMain OnSMoneyChargePress
 			press UI_DLG_Charge_SMoney OnBuyItem_Slot1
 			press UI_DLG_Charge_SMoney OnBuyItem_Slot2
+			press UI_DLG_Charge_SMoney OnBuyItem_Slot2
 			press UI_DLG_Charge_SMoney OnBuyItem_Slot4
 			press UI_DLG_Charge_SMoney OnBuyItem_Slot4
 			show UI_RobbyMain");
@@ -490,15 +491,19 @@ public class JobTests
 			press UI_DLG_Pause OnResume
 			wait 1
 			show UI_PlayerInfo/distanceTextControl
+			wait 15
 			press UI_PauseBtnEvent Pause
 			press UI_DLG_Pause OnGotoReview
 			press UI_DLG_Pause OnGotoMain
 			wait 1
-			show UI_RobbyMain/sMoney_control");
+			show UI_RobbyMain/sMoney_control
+			" + Play + @"wait 2.5
+			pos Boss901(Clone)");
 		Assert.Equal(2, o.Split('\n').Count(l => l == "UI_PlayerInfo/distanceTextControl = 130m"));
 		Assert.Contains("UI_PlayerInfo/distanceTextControl = 230m", o);
 		Assert.Contains("Application.OpenURL market://", o);
 		Assert.Contains("UI_RobbyMain/sMoney_control = 1", o);
+		Assert.Contains("no object: Boss901(Clone)", o);	// the second run starts from 0 m, not at the first one's boss
 	}
 
 	[Fact]

@@ -49,6 +49,7 @@ public class UI_DLG_Charge_SMoney : MonoBehaviour {
 		if( PlayerData.userInfo.fb_like > 1 )	return;
 		FacebookUtil.Like();
 
+		PlayerData.userInfo.fb_like = 2;
 		PlayerData.userInfo.sMoney ++;
 		PlayerData.SavePlayerInfo();
 		UI_RobbyMain.instance.UpdateCharcterMoneyInfo();

@@ -89,6 +89,7 @@ public class GameManager : MonoBehaviour {
 		readyToStart = false;
 		isPlaying = true;
 
+		PlayStatus.ClearData();
 		NPCGenerator.instance.StartGenerator(StageNum);
 
 		
@@ -96,7 +97,6 @@ public class GameManager : MonoBehaviour {
 		player.StartGame();
 
 
-		PlayStatus.ClearData();
 
 		StartCoroutine(checkScore());
 	}
