@@ -244,6 +244,7 @@ public static class Scenes
 			};
 			NPC npc = boss ? Add<BossNPC>(prefabs, "Boss" + r[0], init) : Add<NPC>(prefabs, "NPC" + r[0], init);
 			At(npc.projectileStartPos, -1, 0);
+			At(npc.transform, 10, 0);	// where the generator brings NPCs in (its regenPosition): an NPC shoots once before it is placed
 			(boss ? bossList : list).Add(npc.gameObject);
 		}
 		npcs = list.ToArray();
@@ -320,7 +321,7 @@ public static class Scenes
 		if (id == 1011)
 		{
 			go.AddComponent<Skill1011>();
-			At(Box(Add<PlayerProjectile_Skill>(go.transform, "Area", s => s.range = 1).gameObject, 16, 10).transform, 8, 0);
+			At(Box(Add<PlayerProjectile_Skill>(go.transform, "Area", s => s.moveSpeed = 0).gameObject, 16, 10).transform, 8, 0);
 		}
 		else
 		{

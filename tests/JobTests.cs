@@ -541,9 +541,9 @@ public class JobTests
 			press UI_RobbyMain OnQuestPress
 			show UI_DLG_Quest");
 		Assert.Contains("UI_DLG_Result/starObjectList = star", o);
-		Assert.Contains("UI_DLG_Result/control_totalScore = 2,436", o);
-		Assert.Contains("UI_DLG_Result/control_bestScore = 2,436", o);
-		Assert.Contains("UI_DLG_Result/control_tatalGMoney = 680", o);
+		Assert.Contains("UI_DLG_Result/control_totalScore = 2,567", o);
+		Assert.Contains("UI_DLG_Result/control_bestScore = 2,567", o);
+		Assert.Contains("UI_DLG_Result/control_tatalGMoney = 699", o);
 		Assert.Contains("UI_DLG_Result/control_lvUp = ", o);
 		Assert.Contains("UI_DLG_Result/control_userLV = 3LV", o);
 		Assert.Equal(new[] { 5, 6, 4, 3, 7 }, o.Split('\n').Where(l => l.StartsWith("[Log] [ Quest ") && l.Contains(" Complete "))
@@ -552,12 +552,12 @@ public class JobTests
 		Assert.Contains("itemBoxGroup/itemDurability = 9/10", o);
 		Assert.Contains("itemGetGroup/itemName = Common Egg", o);
 		Assert.Contains("itemBoxGroup/itemCount = 1/2", o);
-		Assert.Contains("UI_RobbyMain/gMoney_control = 1380", o);
+		Assert.Contains("UI_RobbyMain/gMoney_control = 1400", o);
 		Assert.Contains("UI_RobbyMain/cMoney_control = 5", o);
 		Assert.Contains("UI_RobbyMain/stars_control = 1", o);
 		Assert.Contains("UI_DLG_Stat/chracterLV = LV3", o);
 		Assert.Contains("Incubator/Grade1/count_control = 1", o);
-		Assert.Contains("QuestSlot(Clone)[0]/questRunningInfo_control = [000000]Defeat [0000FF] [Goblin] [FF0000]1 / [000000]3", o);
+		Assert.Contains("QuestSlot(Clone)[0]/questRunningInfo_control = [000000]Defeat [0000FF] [Goblin] [FF0000]2 / [000000]3", o);
 		Assert.Equal(2, o.Split('\n').Count(l => l.StartsWith("UI_DLG_Quest/") && l.Contains("/questDesc_control")));
 	}
 
