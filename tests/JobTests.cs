@@ -390,13 +390,17 @@ public class JobTests
 			show UI_PlayerInfo/playItems[3]
 			wait 120
 			show UI_PlayerInfo/hpTextControl
+			show UI_PlayerInfo/distanceTextControl
 			show UI_DLG_Result/control_totalScore");
 		Assert.Contains("UI_PlayerInfo/playItems[1] =  RGBA(0.500", o);
 		Assert.Contains("Player1(Clone) at -4.0 -4.0", o);
 		Assert.Contains("[Warning] DAMAGE : ", o);
 		Assert.Contains("UI_PlayerInfo/hpTextControl = 80/120", o);
 		Assert.Contains("UI_PlayerInfo/playItems[3] =  RGBA(0.500", o);
-		Assert.Contains("UI_PlayerInfo/hpTextControl = 0/120", o);
+		// past the act's third boss (4,500 m) and difficulty 4's tree without a boss (6,000 m), stopped by difficulty 5's boss;
+		// the player has not moved since, so the idle warning strikes: dead at once, the HP label as it was
+		Assert.Contains("UI_PlayerInfo/distanceTextControl = 7,565m", o);
+		Assert.Contains("UI_PlayerInfo/hpTextControl = 12/120", o);
 		Assert.Contains("UI_DLG_Result/control_totalScore = ", o);
 	}
 
