@@ -245,6 +245,7 @@ public class JobTests
 			press UI_RobbyMain OnSMoneyChargePress
 			press UI_DLG_Charge_SMoney OnBuyItem_Slot1
 			press UI_DLG_Charge_SMoney OnBuyItem_Slot2
+			press UI_DLG_Charge_SMoney OnBuyItem_Slot2
 			press UI_DLG_Charge_SMoney OnBuyItem_Slot4
 			press UI_DLG_Charge_SMoney OnBuyItem_Slot4
 			show UI_RobbyMain");
@@ -396,13 +397,17 @@ public class JobTests
 			show UI_PlayerInfo/playItems[3]
 			wait 120
 			show UI_PlayerInfo/hpTextControl
+			show UI_PlayerInfo/distanceTextControl
 			show UI_DLG_Result/control_totalScore");
 		Assert.Contains("UI_PlayerInfo/playItems[1] =  RGBA(0.500", o);
 		Assert.Contains("Player1(Clone) at -4.0 -4.0", o);
 		Assert.Contains("[Warning] DAMAGE : ", o);
 		Assert.Contains("UI_PlayerInfo/hpTextControl = 80/120", o);
 		Assert.Contains("UI_PlayerInfo/playItems[3] =  RGBA(0.500", o);
-		Assert.Contains("UI_PlayerInfo/hpTextControl = 0/120", o);
+		// past the act's third boss (4,500 m) and difficulty 4's tree without a boss (6,000 m), stopped by difficulty 5's boss;
+		// the player has not moved since, so the idle warning strikes: dead at once, the HP label as it was
+		Assert.Contains("UI_PlayerInfo/distanceTextControl = 7,565m", o);
+		Assert.Contains("UI_PlayerInfo/hpTextControl = 12/120", o);
 		Assert.Contains("UI_DLG_Result/control_totalScore = ", o);
 	}
 
@@ -497,15 +502,19 @@ public class JobTests
 			press UI_DLG_Pause OnResume
 			wait 1
 			show UI_PlayerInfo/distanceTextControl
+			wait 15
 			press UI_PauseBtnEvent Pause
 			press UI_DLG_Pause OnGotoReview
 			press UI_DLG_Pause OnGotoMain
 			wait 1
-			show UI_RobbyMain/sMoney_control");
+			show UI_RobbyMain/sMoney_control
+			" + Play + @"wait 2.5
+			pos Boss901(Clone)");
 		Assert.Equal(2, o.Split('\n').Count(l => l == "UI_PlayerInfo/distanceTextControl = 130m"));
 		Assert.Contains("UI_PlayerInfo/distanceTextControl = 230m", o);
 		Assert.Contains("Application.OpenURL market://", o);
 		Assert.Contains("UI_RobbyMain/sMoney_control = 1", o);
+		Assert.Contains("no object: Boss901(Clone)", o);	// the second run starts from 0 m, not at the first one's boss
 	}
 
 	[Fact]
@@ -543,9 +552,9 @@ public class JobTests
 			press UI_RobbyMain OnQuestPress
 			show UI_DLG_Quest");
 		Assert.Contains("UI_DLG_Result/starObjectList = star", o);
-		Assert.Contains("UI_DLG_Result/control_totalScore = 2,436", o);
-		Assert.Contains("UI_DLG_Result/control_bestScore = 2,436", o);
-		Assert.Contains("UI_DLG_Result/control_tatalGMoney = 680", o);
+		Assert.Contains("UI_DLG_Result/control_totalScore = 2,567", o);
+		Assert.Contains("UI_DLG_Result/control_bestScore = 2,567", o);
+		Assert.Contains("UI_DLG_Result/control_tatalGMoney = 699", o);
 		Assert.Contains("UI_DLG_Result/control_lvUp = ", o);
 		Assert.Contains("UI_DLG_Result/control_userLV = 3LV", o);
 		Assert.Equal(new[] { 5, 6, 4, 3, 7 }, o.Split('\n').Where(l => l.StartsWith("[Log] [ Quest ") && l.Contains(" Complete "))
@@ -554,12 +563,12 @@ public class JobTests
 		Assert.Contains("itemBoxGroup/itemDurability = 9/10", o);
 		Assert.Contains("itemGetGroup/itemName = Common Egg", o);
 		Assert.Contains("itemBoxGroup/itemCount = 1/2", o);
-		Assert.Contains("UI_RobbyMain/gMoney_control = 1380", o);
+		Assert.Contains("UI_RobbyMain/gMoney_control = 1400", o);
 		Assert.Contains("UI_RobbyMain/cMoney_control = 5", o);
 		Assert.Contains("UI_RobbyMain/stars_control = 1", o);
 		Assert.Contains("UI_DLG_Stat/chracterLV = LV3", o);
 		Assert.Contains("Incubator/Grade1/count_control = 1", o);
-		Assert.Contains("QuestSlot(Clone)[0]/questRunningInfo_control = [000000]Defeat [0000FF] [Goblin] [FF0000]1 / [000000]3", o);
+		Assert.Contains("QuestSlot(Clone)[0]/questRunningInfo_control = [000000]Defeat [0000FF] [Goblin] [FF0000]2 / [000000]3", o);
 		Assert.Equal(2, o.Split('\n').Count(l => l.StartsWith("UI_DLG_Quest/") && l.Contains("/questDesc_control")));
 	}
 
