@@ -46,10 +46,10 @@ public class UI_DLG_Charge_SMoney : MonoBehaviour {
 	}
 
 	void OnBuyItem_Slot2() {
-		if( PlayerData.userInfo.fb_like > 1 )	return;
+		if( PlayerData.userInfo.fb_like > 0 )	return;
 		FacebookUtil.Like();
 
-		PlayerData.userInfo.fb_like = 2;
+		PlayerData.userInfo.fb_like ++;
 		PlayerData.userInfo.sMoney ++;
 		PlayerData.SavePlayerInfo();
 		UI_RobbyMain.instance.UpdateCharcterMoneyInfo();
