@@ -62,7 +62,6 @@ static class Program
 			case "type": Engine.TypeText(rest); break;
 			case "touch": Engine.Touch(float.Parse(a[0]), float.Parse(a[1])); break;
 			case "release": Engine.Release(); break;
-			case "key": Engine.PressKey(Enum.Parse<KeyCode>(rest)); break;
 			case "press":
 				GameObject target = Find(a[0]);
 				if (target == null)

@@ -349,16 +349,16 @@ public class JobTests
 		string o = HostRun.Run(Start + @"wait 15
 			show UI_PlayerInfo/moneyGetTextControl
 			show UI_PlayerInfo/boxGetTextControl
-			wait 29
+			wait 22
 			pos Player1(Clone)
 			wait 7
 			pos Player1(Clone)
-			show UI_PlayerInfo/moneyGetTextControl", null, "--seed", "16");
-		Assert.Contains("UI_PlayerInfo/moneyGetTextControl = 30", o);
+			show UI_PlayerInfo/moneyGetTextControl");
+		Assert.Contains("UI_PlayerInfo/moneyGetTextControl = 40", o);
 		Assert.Contains("UI_PlayerInfo/boxGetTextControl = 1", o);
 		Assert.Contains("Player1(Clone) at -4.0 4.0 scale 2.0", o);
 		Assert.Contains("Player1(Clone) at -4.0 4.0\n", o);
-		Assert.Contains("UI_PlayerInfo/moneyGetTextControl = 420", o);
+		Assert.Contains("UI_PlayerInfo/moneyGetTextControl = 340", o);
 	}
 
 	[Fact]
@@ -387,13 +387,13 @@ public class JobTests
 			wait 60
 			show UI_PlayerInfo/hpTextControl
 			show UI_PlayerInfo/playItems[3]
-			wait 120
+			wait 150
 			show UI_PlayerInfo/hpTextControl
 			show UI_DLG_Result/control_totalScore");
 		Assert.Contains("UI_PlayerInfo/playItems[1] =  RGBA(0.500", o);
 		Assert.Contains("Player1(Clone) at -4.0 -4.0", o);
 		Assert.Contains("[Warning] DAMAGE : ", o);
-		Assert.Contains("UI_PlayerInfo/hpTextControl = 80/120", o);
+		Assert.Contains("UI_PlayerInfo/hpTextControl = 116/120", o);
 		Assert.Contains("UI_PlayerInfo/playItems[3] =  RGBA(0.500", o);
 		Assert.Contains("UI_PlayerInfo/hpTextControl = 0/120", o);
 		Assert.Contains("UI_DLG_Result/control_totalScore = ", o);
@@ -459,7 +459,7 @@ public class JobTests
 		Assert.Contains("UI_PlayerInfo/spTextControl = 13/30", o);
 		Assert.Contains("Player1(Clone)/Buff/Buff1002/buffEffect at -4.0 4.0", o);
 		Assert.Contains("UI_SkillSlotEvent/skillSlot[1] = skill_1002 RGBA(1.000, 0.000, 0.000, 1.000)", o);
-		Assert.Contains("[Log] ATTACK : 20", o);
+		Assert.Contains("[Log] ATTACK : 21", o);
 		Assert.Contains("no object: Player1(Clone)/Buff/Buff1002/buffEffect", o);
 	}
 

@@ -18,7 +18,9 @@ public class UISlicedSprite : UISprite
 
 public class UISlider : MonoBehaviour
 {
-	public float sliderValue = 1f;
+	float value = 1f;
+
+	public float sliderValue { get { return value; } set { this.value = Mathf.Clamp(value, 0f, 1f); } }
 }
 
 // Reposition lays the active children out in a column, one cell apart.

@@ -13,7 +13,6 @@ namespace UnityEngine
 
 	public class Renderer : Component
 	{
-		public bool enabled = true;
 		Material _material;
 
 		// as in Unity, each renderer gets its own copy of the material on first use (clones too)
@@ -22,15 +21,13 @@ namespace UnityEngine
 			get { if (_material == null || _material.owner != this) _material = new Material(_material) { owner = this }; return _material; }
 		}
 
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
+		public bool isVisible { get { return gameObject.activeInHierarchy; } }
 	}
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class AudioSource : Behaviour

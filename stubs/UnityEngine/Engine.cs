@@ -24,14 +24,12 @@ namespace UnityEngine
 		internal static List<Coroutine> coroutines = new List<Coroutine>();
 		internal static List<KeyValuePair<Object, double>> deferredDestroys = new List<KeyValuePair<Object, double>>();
 		internal static Dictionary<string, Object> resources = new Dictionary<string, Object>();
-		internal static HashSet<KeyCode> keysDown = new HashSet<KeyCode>();
 		internal static Touch[] touches = new Touch[0];
 		internal static HashSet<string> guiClicks = new HashSet<string>();
 		internal static string typedText;
 
 		static Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static Queue<KeyValuePair<string, bool>> pendingLoads = new Queue<KeyValuePair<string, bool>>();
-		static HashSet<KeyCode> pendingKeys = new HashSet<KeyCode>();
 		static HashSet<string> pendingClicks = new HashSet<string>();
 		static HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
 		static Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
@@ -59,7 +57,7 @@ namespace UnityEngine
 			}
 			objects.Clear(); behaviours.Clear(); colliders.Clear(); coroutines.Clear(); deferredDestroys.Clear();
 			scenes.Clear(); resources.Clear(); pendingLoads.Clear(); contacts.Clear();
-			keysDown.Clear(); pendingKeys.Clear(); guiClicks.Clear(); pendingClicks.Clear();
+			guiClicks.Clear(); pendingClicks.Clear();
 			touches = new Touch[0];
 			typedText = null;
 			time = 0; frameCount = 0;
@@ -82,7 +80,6 @@ namespace UnityEngine
 		{
 			frameCount++;
 			time += frameTime;
-			keysDown = pendingKeys; pendingKeys = new HashSet<KeyCode>();
 			guiClicks = pendingClicks; pendingClicks = new HashSet<string>();
 
 			for (int i = 0; i < behaviours.Count; i++)
@@ -111,8 +108,6 @@ namespace UnityEngine
 			double end = time + seconds - 1e-6;
 			while (time < end) Step();
 		}
-
-		public static void PressKey(KeyCode key) { pendingKeys.Add(key); }
 
 		public static void Touch(float x, float y) { touches = new[] { new Touch { position = new Vector2(x, y) } }; }
 
@@ -289,11 +284,6 @@ namespace UnityEngine
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
-			}
-			if (methodName == null)
-			{
-				string n = routine.GetType().Name;
-				methodName = n.StartsWith("<") ? n.Substring(1, n.IndexOf('>') - 1) : n;
 			}
 			var c = new Coroutine { owner = owner, routine = routine, methodName = methodName };
 			coroutines.Add(c);

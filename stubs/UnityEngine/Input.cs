@@ -1,9 +1,9 @@
-// Stand-in for Unity's UnityEngine.Input, Touch and KeyCode (no Unity here): keys and touches are set by the host through Engine.
+// Stand-in for Unity's UnityEngine.Input, Touch and KeyCode (no Unity here): touches are set by the host through Engine; keys are read only in the editor, which the game never is here, so no key is down.
 namespace UnityEngine
 {
 	public static class Input
 	{
-		public static bool GetKeyDown(KeyCode key) { return Engine.keysDown.Contains(key); }
+		public static bool GetKeyDown(KeyCode key) { return false; }
 
 		public static Touch[] touches { get { return Engine.touches; } }
 	}

@@ -1,5 +1,6 @@
 // Stand-in for the iTween plug-in (not served): each call adds an iTween component that moves, scales or colours its object over its time, then removes itself; easing is linear.
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 
 public class iTween : MonoBehaviour
@@ -7,9 +8,11 @@ public class iTween : MonoBehaviour
 	public enum EaseType { easeOutBounce, easeOutSine }	// easing is linear
 	public enum LoopType { none, pingPong }
 
-	enum Method { MoveAdd, MoveFrom, Scale, Punch, Color }
+	enum Method { MoveAdd, MoveFrom, Scale, ScaleFrom, Punch, Color }	// iTween's type and method
 
 	Method method;
+	Hashtable args;
+	bool running;
 	float time = 1f;
 	LoopType looptype = LoopType.none;
 	float elapsed;
@@ -31,12 +34,7 @@ public class iTween : MonoBehaviour
 	public static void MoveFrom(GameObject target, Vector3 position, float time) { Launch(target, Method.MoveFrom, Hash("position", position, "time", time)); }
 	public static void ScaleTo(GameObject target, Vector3 scale, float time) { ScaleTo(target, Hash("scale", scale, "time", time)); }
 	public static void ScaleTo(GameObject target, Hashtable args) { Launch(target, Method.Scale, args); }
-	public static void ScaleFrom(GameObject target, Vector3 scale, float time)
-	{
-		Vector3 end = target.transform.localScale;
-		target.transform.localScale = scale;
-		Launch(target, Method.Scale, Hash("scale", end, "time", time));
-	}
+	public static void ScaleFrom(GameObject target, Vector3 scale, float time) { Launch(target, Method.ScaleFrom, Hash("scale", scale, "time", time)); }
 	public static void PunchScale(GameObject target, Vector3 amount, float time) { Launch(target, Method.Punch, Hash("amount", amount, "time", time)); }
 	public static void ColorTo(GameObject target, Color color, float time) { Launch(target, Method.Color, Hash("color", color, "time", time)); }
 	public static void FadeTo(GameObject target, float alpha, float time) { FadeTo(target, Hash("alpha", alpha, "time", time)); }
@@ -46,6 +44,7 @@ public class iTween : MonoBehaviour
 	{
 		iTween tween = target.AddComponent<iTween>();
 		tween.method = method;
+		tween.args = args;
 		if (args.Contains("time")) tween.time = System.Convert.ToSingle(args["time"]);
 		if (args.Contains("looptype")) tween.looptype = (LoopType)args["looptype"];
 
@@ -65,6 +64,11 @@ public class iTween : MonoBehaviour
 			tween.from = t.localScale;
 			tween.to = (Vector3)args["scale"];
 			break;
+		case Method.ScaleFrom:
+			tween.from = (Vector3)args["scale"];
+			tween.to = t.localScale;
+			t.localScale = tween.from;
+			break;
 		case Method.Color:
 			tween.renderers = target.GetComponentsInChildren<Renderer>();
 			tween.colorsFrom = new Color[tween.renderers.Length];
@@ -79,6 +83,15 @@ public class iTween : MonoBehaviour
 			}
 			break;
 		}
+	}
+
+	// as iTween does at its start: one tween of a type and method runs on an object; a new one ends the running one, or itself if its arguments are the very same
+	void Start()
+	{
+		foreach (iTween other in GetComponentsInChildren<iTween>())
+			if (other.running && other.gameObject == gameObject && other.method == method)
+				DestroyImmediate(other.args.Count == args.Count && args.Keys.Cast<object>().All(k => Equals(other.args[k], args[k])) ? this : other);
+		running = true;
 	}
 
 	void Update()
@@ -106,6 +119,7 @@ public class iTween : MonoBehaviour
 			transform.position = Vector3.Lerp(from, to, p);
 			break;
 		case Method.Scale:
+		case Method.ScaleFrom:
 			transform.localScale = Vector3.Lerp(from, to, p);
 			break;
 		case Method.Punch:
