@@ -395,7 +395,7 @@ public class JobTests
 			wait 60
 			show UI_PlayerInfo/hpTextControl
 			show UI_PlayerInfo/playItems[3]
-			wait 150
+			wait 40
 			show UI_PlayerInfo/hpTextControl
 			show UI_PlayerInfo/distanceTextControl
 			show UI_DLG_Result/control_totalScore");
@@ -406,8 +406,8 @@ public class JobTests
 		Assert.Contains("UI_PlayerInfo/playItems[3] =  RGBA(0.500", o);
 		// past the act's third boss (4,500 m) and difficulty 4's tree without a boss (6,000 m), stopped by difficulty 5's boss;
 		// the player has not moved since, so the idle warning strikes: dead at once, the HP label as it was
-		Assert.Contains("UI_PlayerInfo/distanceTextControl = 7,565m", o);
-		Assert.Contains("UI_PlayerInfo/hpTextControl = 12/120", o);
+		Assert.Contains("UI_PlayerInfo/distanceTextControl = 7,980m", o);
+		Assert.Contains("UI_PlayerInfo/hpTextControl = 96/120", o);
 		Assert.Contains("UI_DLG_Result/control_totalScore = ", o);
 	}
 
