@@ -59,12 +59,18 @@ public class JobTests
 			press UI_RobbyCharacter OnCharacterSlotRightPress
 			press UI_RobbyCharacter OnCharacterSlotLeftPress", save);
 		Assert.DoesNotContain("gMoney", File.ReadAllText(Path.Combine(save, "_userInfo"), System.Text.Encoding.Unicode));
+		// a save from before the third job was in the game
+		var characters = new LocalSaveObject<CharacterSystem>(Path.Combine(save, "_characterList"), true);
+		CharacterSystem saved = characters.Load();
+		saved.charList.Remove("3");
+		characters.Save(saved);
 
-		string o = HostRun.Run("wait 1\nshow", save);
+		string o = HostRun.Run("wait 1\nshow\npress UI_RobbyCharacter OnCharacterSlotRightPress\npress UI_RobbyCharacter OnCharacterSlotRightPress\nshow UI_DLG_Story", save);
 		Assert.Contains("UI_RobbyMain/gMoney_control = 800", o);
 		Assert.Contains("UI_RobbyMain/cMoney_control = 100", o);
 		Assert.Contains("UI_DLG_Equip/equipSlotIconList[2] = item_16001", o);
 		Assert.Contains("UI_DLG_Stat/stat_hp = 130", o);
+		Assert.Contains("UI_DLG_Story/characterName_control = Ranger", o);
 		Directory.Delete(save, true);
 	}
 
@@ -203,6 +209,7 @@ public class JobTests
 		Assert.Contains("NGUI_MessagePopup/text_control = Not enough stars.", o);
 		Assert.Contains("PetSlot(Clone)/control_name = Baby Dragon", o);
 		Assert.Contains("PetSlot(Clone)/control_lv = LV2", o);
+		Assert.Contains("PetSlot(Clone)/controls_hungry[3] = ball_1_on", o);
 		Assert.Contains("PetSlot(Clone)/object_btn_use/control_btnText_use = Put away", o);
 
 		// the grade 4 egg started incubating over an hour ago: the next start hatches it
@@ -288,6 +295,7 @@ public class JobTests
 			press NGUI_MessagePopup OnYes
 			press UI_DLG_StartGame OnUseItem
 			show UI_DLG_StartGame/itemUseButton_control
+			show UI_DLG_StartGame/Item1
 			press UI_DLG_StartGame OnUseItem
 			show UI_DLG_StartGame
 			press UI_DLG_StartGame OnStartGame
@@ -299,6 +307,9 @@ public class JobTests
 		Assert.Contains("UI_DLG_StartGame/itemDesc_control = Blocks one warning strike.", o);
 		Assert.Contains("UI_DLG_StartGame/itemCount_control = 1", o);
 		Assert.Contains("itemUseButton_text_control = Put away", o);
+		// selected both times, in use only the second
+		Assert.Equal(2, o.Split('\n').Count(l => l.StartsWith("UI_DLG_StartGame/Item1/itemSelectCheck_control")));
+		Assert.Equal(1, o.Split('\n').Count(l => l.StartsWith("UI_DLG_StartGame/Item1/itemUseCheck_control")));
 		Assert.Contains("UI_PlayerInfo/playItems[0] =  RGBA(0.500", o);
 		Assert.Contains("UI_PlayerInfo/playItems[1] = \n", o);
 	}
@@ -367,6 +378,21 @@ public class JobTests
 		Assert.Contains("Player1(Clone) at -4.0 4.0 scale 2.0", o);
 		Assert.Contains("Player1(Clone) at -4.0 4.0\n", o);
 		Assert.Contains("UI_PlayerInfo/moneyGetTextControl = 340", o);
+
+		// the magnet bought for the run ends at the first hit: then only the coins in the player's lane come (120 with it)
+		o = Cheat(Rich + @"press UI_RobbyMain/GameStartButton OnGameStartPress
+			press UI_DLG_SelectMap/Act1 OnButtonClick
+			press UI_DLG_StartGame/Item0 OnSelected
+			press UI_DLG_StartGame OnBuyItem
+			press NGUI_MessagePopup OnYes
+			press UI_DLG_StartGame OnStartGame
+			wait 2
+			press UI_MoveKeyEvent OnMoveKeyDown
+			press UI_MoveKeyEvent OnMoveKeyDown
+			wait 10
+			show UI_PlayerInfo/moneyGetTextControl");
+		Assert.Contains("[Warning] DAMAGE : ", o);
+		Assert.Contains("UI_PlayerInfo/moneyGetTextControl = 10\n", o);
 	}
 
 	[Fact]

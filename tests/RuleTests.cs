@@ -160,6 +160,73 @@ public class RuleTests : GameTest
 		Assert.Empty(hatched);
 	}
 
+	[Fact]
+	public void APooledShotGoesBackItselfAndAReusedOneKeepsItsNewTimeout()
+	{
+		Make<GameManager>().enabled = false;
+		GameObject prefabs = new GameObject("Prefabs");
+		prefabs.SetActive(false);
+		GameObject unit = new GameObject("Unit");
+		unit.SetActive(false);
+		BattleUnit shooter = unit.AddComponent<BattleUnit>();
+		shooter.projectileList = new[] { new GameObject("NPCShot"), new GameObject("PlayerShot") };
+		shooter.projectileList[0].AddComponent<NPCProjectile>();
+		shooter.projectileList[1].AddComponent<PlayerProjectile>().id = 1;
+		foreach (GameObject shot in shooter.projectileList)
+			shot.transform.parent = prefabs.transform;
+		unit.SetActive(true);
+
+		// the second shot taken out goes back; the first, still flying, is the one DestoryAll takes back
+		InstanciatePool pool = new InstanciatePool { prefabObject = shooter.projectileList[0] };
+		GameObject first = pool.Instanciate(), second = pool.Instanciate();
+		pool.Destroy(second);
+		pool.DestoryAll();
+		Assert.False(first.activeSelf);
+		Assert.NotSame(pool.Instanciate(), pool.Instanciate());
+
+		// a shot started again before its three seconds are up lives three seconds from the new start
+		NPCProjectile npcShot = shooter.getProjectile(0).GetComponent<NPCProjectile>();
+		PlayerProjectile playerShot = shooter.getProjectile(1).GetComponent<PlayerProjectile>();
+		npcShot.AttackStart(shooter, 0, 1000);
+		playerShot.AttackStart(shooter, 0, 1000);
+		Engine.Run(2);
+		npcShot.AttackStart(shooter, 0, 1000);
+		playerShot.AttackStart(shooter, 0, 1000);
+		Engine.Run(2);
+		Assert.True(npcShot.gameObject.activeSelf && playerShot.gameObject.activeSelf);
+		Engine.Run(1.5f);
+		Assert.False(npcShot.gameObject.activeSelf || playerShot.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void ASkillLearnedAtALevelStartsThere()
+	{
+		SkillSystem skills = PlayerData.curCharacter.skillSystem;
+		skills.LearnSkill("1011", 2);
+		Assert.Equal(2, skills.GetSkill("1011").lv);
+	}
+
+	[Fact]
+	public void AStageWithNoNextStageOrAMissingOneOpensWhatExists()
+	{
+		Data_STAGE last = DataManager.TABLE_STAGE[3002];
+		string next = last.nextOpenStageIDs;
+		var cleared = new List<int>();
+		try
+		{
+			last.nextOpenStageIDs = "";
+			PlayerData._stageSystem.OpenNextStage(3002, cleared.Add);
+			last.nextOpenStageIDs = "9999,1002";
+			PlayerData._stageSystem.OpenNextStage(3002, cleared.Add);
+		}
+		finally
+		{
+			last.nextOpenStageIDs = next;
+		}
+		Assert.NotNull(PlayerData._stageSystem.GetStageData(1002));
+		Assert.Equal(new[] { 3 }, cleared);
+	}
+
 	static NGUI_MessagePopup Popup()
 	{
 		NGUI_MessagePopup p = Make<NGUI_MessagePopup>();

@@ -34,9 +34,9 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine, null);
 		}
 
-		public Coroutine StartCoroutine(string methodName)
+		public Coroutine StartCoroutine(string methodName, object value = null)
 		{
-			if (!(Engine.Call(this, methodName) is IEnumerator routine))
+			if (!((value == null ? Engine.Call(this, methodName) : Engine.Call(this, methodName, value)) is IEnumerator routine))
 			{
 				Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
 				return null;

@@ -111,7 +111,7 @@ public class Player : BattleUnit
         if (UI_DLG_StartGame.IsUse(0))
         {
             this.bEventMagnetic = true;
-            StartCoroutine(this._event_EventMagnetic(false));
+            StartCoroutine("_event_EventMagnetic", false);
         }
 
         if (UI_DLG_StartGame.IsUse(4))
@@ -361,6 +361,7 @@ public class Player : BattleUnit
         {
             this.bEventMagnetic = false;
             StopCoroutine("_event_EventMagnetic");
+            effect_Magnetic.Stop();
         }        
 
         int damagePower = npcObj.get_AttackPower();
@@ -487,7 +488,7 @@ public class Player : BattleUnit
             if (!this.bEventMagnetic)
             {
                 this.bEventMagnetic = true;
-                StartCoroutine(this._event_EventMagnetic(true));
+                StartCoroutine("_event_EventMagnetic", true);
             }
         }
         else if (item.dropItemType == DropItemGenerator.Type.EVENT_Super)

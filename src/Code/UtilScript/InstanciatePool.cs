@@ -13,7 +13,7 @@ public class InstanciatePool
     private Queue<GameObject> objectList = new Queue<GameObject>();
 
     // 재사용 불가능한 object list (꺼낸 상태)
-    private Queue<GameObject> popObjectList = new Queue<GameObject>();
+    private List<GameObject> popObjectList = new List<GameObject>();
 
     /// <summary>
     /// Reserve the specified nSize to instantiate our object at startup.
@@ -63,7 +63,7 @@ public class InstanciatePool
         obj.SetActiveRecursively(true);
 
         // 파괴될때까지 popObjectList에서 관리하도록 한다.
-        popObjectList.Enqueue(obj);
+        popObjectList.Add(obj);
 
         return obj;
     }
@@ -92,7 +92,7 @@ public class InstanciatePool
         obj.SetActiveRecursively(false);
         objectList.Enqueue(obj);
 
-        if (popObjectList.Count > 0) popObjectList.Dequeue();
+        popObjectList.Remove(obj);
     }
 
     /// <summary>

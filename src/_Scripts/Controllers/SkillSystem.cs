@@ -96,7 +96,7 @@ public class SkillSystem
         {
             Skill skill = new Skill();
             skill.id = nSkillID;
-            skill.lv = 1;
+            skill.lv = lv;
             skillList.Add(skillID, skill);
         }
         else

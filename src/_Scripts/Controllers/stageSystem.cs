@@ -74,11 +74,15 @@ public class StageSystem
         }
         Data_STAGE dataCurrentStage = DataManager.TABLE_STAGE[curStageIndex];
 
-        string[] nextStages = dataCurrentStage.nextOpenStageIDs.Split(',');
+        string[] nextStages = dataCurrentStage.nextOpenStageIDs.Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
         foreach (string nextStageIndex in nextStages)
         {
             UnityEngine.Debug.Log("StageSystem : OpenNextStage : " + nextStageIndex);
             AddNewStage(int.Parse(nextStageIndex));
+            if (!DataManager.TABLE_STAGE.ContainsKey(int.Parse(nextStageIndex)))
+            {
+                continue;
+            }
 
             // 다음 스테이지가 다른 카테고리라면 현재 카테고리 클리어.
             Data_STAGE dataNextStage =DataManager.TABLE_STAGE[int.Parse(nextStageIndex)];

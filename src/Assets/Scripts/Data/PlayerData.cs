@@ -275,6 +275,7 @@ public class PlayerData : MonoBehaviour {
 		if(_save_characterList.IsExist()) {
 
 			_characterList = _save_characterList.Load();
+			charcters.CheckCharacter();
 
 		} else {
 			_save_characterList.Save(_characterList);

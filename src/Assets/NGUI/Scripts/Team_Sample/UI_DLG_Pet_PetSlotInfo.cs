@@ -140,7 +140,7 @@ public class UI_DLG_Pet_PetSlotInfo : MonoBehaviour {
 		DateTime lastFeedTime 	= DateTime.Parse( petInfo.lastFeedDate );
 		TimeSpan span			= DateTime.Now - lastFeedTime;
 
-		float leftLimitRate 	= (float)(span.TotalMinutes / petData.hungryMin);
+		float leftLimitRate 	= 1f - (float)(span.TotalMinutes / petData.hungryMin);
 		leftLimitRate			= Mathf.Clamp( leftLimitRate, 0, 1f );
 		int on_cnt				= (int)(5 * leftLimitRate);
 

@@ -8,6 +8,7 @@ public class UI_DLG_StartGame_PlayItem : MonoBehaviour
 	public Data_ITEM 		itemData;
 	public Data_ITEM_PLAY 	playItemData;
 	public UISlicedSprite	itemUseCheck_control;
+	public UISlicedSprite	itemSelectCheck_control;
 	public UISlicedSprite	icon_playItem;
 	#endregion
 	
@@ -45,7 +46,7 @@ public class UI_DLG_StartGame_PlayItem : MonoBehaviour
 	/// </summary>
 	public void CheckSelect( bool check )
 	{
-		itemUseCheck_control.gameObject.SetActiveRecursively( check );	
+		itemSelectCheck_control.gameObject.SetActiveRecursively( check );	
 	}
 
 	

@@ -53,7 +53,7 @@ public class NPCProjectile : MonoBehaviour
         init = true;
 
         StopCoroutine("timeout");
-        StartCoroutine(timeout());
+        StartCoroutine("timeout");
     }
 
     IEnumerator timeout()

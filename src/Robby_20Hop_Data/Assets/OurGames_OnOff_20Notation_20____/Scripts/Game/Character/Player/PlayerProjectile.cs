@@ -81,7 +81,7 @@ public class PlayerProjectile : MonoBehaviour
 		init		 = true;
 
 		StopCoroutine( "timeout" );
-		StartCoroutine( timeout() );
+		StartCoroutine( "timeout" );
 	}
 
 	IEnumerator			   timeout()
