@@ -50,18 +50,20 @@ public static class PlayStatus
 
         // npc kill
         float npc_kill = 0f;
+        int killCount = 0;
         foreach (KeyValuePair<int, StringNumber> data in npcKill)
         {
             Data_NPC tableData = DataManager.TABLE_NPC[data.Key];
             float k = (100 * tableData.lv);
             npc_kill += data.Value.GetInt() * k;
+            killCount += data.Value.GetInt();
         }
 
-        if (npcKill.Count > 50)
+        if (killCount > 50)
             npc_kill *= 1.1f;
-        if (npcKill.Count > 100)
+        if (killCount > 100)
             npc_kill *= 1.3f;
-        if (npcKill.Count > 200)
+        if (killCount > 200)
             npc_kill *= 1.5f;
 
         // get item

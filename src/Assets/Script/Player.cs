@@ -414,6 +414,7 @@ public class Player : BattleUnit
 
             bEventSuper = false;
             bEventMagnetic = false;
+            bEventCoin = false;
             transform.localScale = Vector3.one;
 
             effect_Magnetic.Stop();

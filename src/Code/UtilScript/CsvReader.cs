@@ -79,6 +79,7 @@ public class CsvReader
         catch (System.Exception ex)
         {
             Debug.Log(ex.Message);
+            RowIndex = results.Count;
         }
 
         rowDatas = results;

@@ -14,6 +14,10 @@ public class UI_DLG_Charge_SMoney : MonoBehaviour {
 		FacebookManager.dialogCompletedEvent += facebokDialogCompleted;
 	}
 
+	void OnDestroy() {
+		FacebookManager.dialogCompletedEvent -= facebokDialogCompleted;
+	}
+
 	public static void Show() {
 		if( null == instance ) 	return;
 

@@ -176,10 +176,12 @@ public class UI_DLG_Pet_PetSlotInfo : MonoBehaviour {
 		
 		if( petData.add_str > 0 ) {
 			str					+= DataManager.GetString( "IDS_STAT_STR" ) + " +" + petData.add_str;
+			str					+= ",";
 		}
 			
 		if( petData.special_coolTimeDown > 0 ) {
 			str					+= DataManager.GetString( "IDS_STAT_COOLTIMEDOWN" ) + " +" + petData.special_coolTimeDown;
+			str					+= ",";
 		}
 
 		if( petData.special_itemGetting > 0 ) {

@@ -84,7 +84,7 @@ public class SoundManager : MonoBehaviour {
 	}
 	public void SetSFXMute(bool b) {
 
-		if (!isSfxMute) {
+		if (b) {
 			isSfxMute = true;
 		} else {
 			isSfxMute = false;

@@ -90,11 +90,12 @@ public class UI_DLG_Pet_EggSlotInfo : MonoBehaviour
 		// 남은 시간을 계산
 		System.TimeSpan incubatingTime = System.TimeSpan.FromMinutes( remainTen );
 		System.TimeSpan remainTime = incubatingTime - elapsedTime;
+		if ( remainTime < System.TimeSpan.Zero ) remainTime = System.TimeSpan.Zero;
 		
 		// 표시
 		StringMerge strTime = new StringMerge();
-		strTime += (remainTime.Hours / 10).ToString();
-		strTime += (remainTime.Hours % 10).ToString();
+		strTime += ((int)remainTime.TotalHours / 10).ToString();
+		strTime += ((int)remainTime.TotalHours % 10).ToString();
 		strTime += ":";
 		strTime += (remainTime.Minutes / 10).ToString();
 		strTime += (remainTime.Minutes % 10).ToString();

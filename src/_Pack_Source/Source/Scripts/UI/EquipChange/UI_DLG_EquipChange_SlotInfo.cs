@@ -325,7 +325,7 @@ public class UI_DLG_EquipChange_SlotInfo : MonoBehaviour {
         StringMerge temp = new StringMerge();
         if ( data.add_con > 0 ) {
             temp += DataManager.GetString( "IDS_STAT_CON" ) + " +" + data.add_con.ToString();
-            temp += "," ;
+            if ( data.add_str > 0 ) temp += "," ;
         }
         if ( data.add_str > 0 ) {
             temp += DataManager.GetString( "IDS_STAT_STR" ) + " +" + data.add_str.ToString();

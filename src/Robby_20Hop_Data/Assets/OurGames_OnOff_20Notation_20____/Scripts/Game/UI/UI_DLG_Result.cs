@@ -87,10 +87,12 @@ public class UI_DLG_Result : MonoBehaviour
 		{
 			curExp	+= addExp;
 
-			PlayerData.curCharacter.CalcLV();
+			int lv	 = lvBefore;
+			while ( DataManager.TABLE_LV.ContainsKey( lv + 2 ) && DataManager.TABLE_LV[ lv + 1 ].exp <= curExp )
+				++lv;
 
-			int curLevelTotalExp	 = DataManager.TABLE_LV[ PlayerData.curCharacter.lv + 1 ].exp - DataManager.TABLE_LV[ PlayerData.curCharacter.lv ].exp;
-			int curProgressExp		 = DataManager.TABLE_LV[ PlayerData.curCharacter.lv + 1 ].exp - ( int )curExp;
+			int curLevelTotalExp	 = DataManager.TABLE_LV[ lv + 1 ].exp - DataManager.TABLE_LV[ lv ].exp;
+			int curProgressExp		 = DataManager.TABLE_LV[ lv + 1 ].exp - ( int )curExp;
 
 			float rate	 = 1.0f - ( float )curProgressExp/( float )curLevelTotalExp;
 

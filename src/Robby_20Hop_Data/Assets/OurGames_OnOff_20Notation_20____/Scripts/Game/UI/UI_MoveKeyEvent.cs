@@ -19,7 +19,7 @@ public class UI_MoveKeyEvent : MonoBehaviour
 
 		while ( true )
 		{
-			if ( !GameManager.instance.isPlaying )
+			while ( !GameManager.instance.isPlaying )
 				yield return new WaitForSeconds( 1.0f );
 
 			yield return new WaitForSeconds( 0.2f );
