@@ -8,8 +8,9 @@ public class JobTests
 	// the lobby after the splash, with the cheat panel's money
 	const string Rich = "wait 1\ngui AddGmoeny\ngui AddCmoeny\nwait 0.1\n";
 
-	// act 1 started from the lobby
-	const string Play = "press UI_RobbyMain/GameStartButton OnGameStartPress\npress UI_DLG_SelectMap/Act1 OnButtonClick\npress UI_DLG_StartGame OnStartGame\n";
+	// act 1 chosen, then started, from the lobby
+	const string Act1 = "press UI_RobbyMain/GameStartButton OnGameStartPress\npress UI_DLG_SelectMap/Act1 OnButtonClick\n";
+	const string Play = Act1 + "press UI_DLG_StartGame OnStartGame\n";
 	const string Start = "wait 1\n" + Play;
 
 	// an egg of that grade bought with the cheat's crystals, incubated and hatched at once; the pet dialog stays open
@@ -18,6 +19,12 @@ public class JobTests
 		string slot = "press UI_DLG_Pet/scrollGrid/Incubator/Grade" + grade + " OnButtonPress\n";
 		return "gui AddCmoeny\nwait 0.1\npress UI_RobbyMain OnPetPress\nwait 0.1\n" + slot + "press NGUI_MessagePopup OnYes\n" + slot
 			+ "wait 0.1\npress UI_DLG_Pet/scrollGrid/EggSlot(Clone) OnBirthDirect_Press\npress NGUI_MessagePopup OnYes\nwait 0.1\n";
+	}
+
+	// the play item of that type chosen and bought for the run, which puts it in use
+	static string Bought(int item)
+	{
+		return "press UI_DLG_StartGame/Item" + item + " OnSelected\npress UI_DLG_StartGame OnBuyItem\npress NGUI_MessagePopup OnYes\n";
 	}
 
 	const string UsePet = "press UI_DLG_Pet/scrollGrid/PetSlot(Clone) OnUsePet_Press\npress UI_DLG_Pet OnClose\n";
@@ -380,12 +387,7 @@ public class JobTests
 		Assert.Contains("UI_PlayerInfo/moneyGetTextControl = 340", o);
 
 		// the magnet bought for the run ends at the first hit: then only the coins in the player's lane come (120 with it)
-		o = Cheat(Rich + @"press UI_RobbyMain/GameStartButton OnGameStartPress
-			press UI_DLG_SelectMap/Act1 OnButtonClick
-			press UI_DLG_StartGame/Item0 OnSelected
-			press UI_DLG_StartGame OnBuyItem
-			press NGUI_MessagePopup OnYes
-			press UI_DLG_StartGame OnStartGame
+		o = Cheat(Rich + Act1 + Bought(0) + @"press UI_DLG_StartGame OnStartGame
 			wait 2
 			press UI_MoveKeyEvent OnMoveKeyDown
 			press UI_MoveKeyEvent OnMoveKeyDown
@@ -398,15 +400,7 @@ public class JobTests
 	[Fact]
 	public void Job16_TheShieldTakesAWarningTheReviveSavesOnceAndDeathEndsTheRun()
 	{
-		string o = Cheat(Rich + @"press UI_RobbyMain/GameStartButton OnGameStartPress
-			press UI_DLG_SelectMap/Act1 OnButtonClick
-			press UI_DLG_StartGame/Item1 OnSelected
-			press UI_DLG_StartGame OnBuyItem
-			press NGUI_MessagePopup OnYes
-			press UI_DLG_StartGame/Item3 OnSelected
-			press UI_DLG_StartGame OnBuyItem
-			press NGUI_MessagePopup OnYes
-			press UI_DLG_StartGame OnStartGame
+		string o = Cheat(Rich + Act1 + Bought(1) + Bought(3) + @"press UI_DLG_StartGame OnStartGame
 			wait 2
 			press UI_MoveKeyEvent OnMoveKeyDown
 			press UI_MoveKeyEvent OnMoveKeyDown
