@@ -45,9 +45,6 @@ public static class PlayStatus
 
     public static int GetScore()
     {
-        float lv = PlayerData.curCharacter.lv;
-        float kw_drop = lv / 100;
-
         // npc kill
         float npc_kill = 0f;
         int killCount = 0;

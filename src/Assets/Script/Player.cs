@@ -69,12 +69,12 @@ public class Player : BattleUnit
 
         if (myPet != null)
         {
-            foreach (Pet prfab in PlayerData.instance.petsPrefab)
+            foreach (Pet petPrefab in PlayerData.instance.petsPrefab)
             {
-                if (myPet.id == prfab.petID)
+                if (myPet.id == petPrefab.petID)
                 {
-                    GameObject tmp = (GameObject)GameObject.Instantiate(prfab.gameObject);
-                    this.pet = tmp.GetComponent<Pet>();
+                    GameObject petObj = (GameObject)GameObject.Instantiate(petPrefab.gameObject);
+                    this.pet = petObj.GetComponent<Pet>();
                     this.pet.Initialize(myPet, this);
                 }
             }

@@ -60,7 +60,7 @@ public class PlayerBuff : MonoBehaviour
 
                 foreach (TimeCheck check in buffList.Values)
                 {
-                    if (check.remainTime <= Time.realtimeSinceStartup)
+                    if (check.endTime <= Time.realtimeSinceStartup)
                     {
                         if (buffEffectList.ContainsKey(check.data.id))
                         {
@@ -97,14 +97,14 @@ public class PlayerBuff : MonoBehaviour
         {
             TimeCheck check = buffList[skillID];
             check.data = skillData;
-            check.remainTime = Time.realtimeSinceStartup + skillData.duration;
+            check.endTime = Time.realtimeSinceStartup + skillData.duration;
             buffList[skillID] = check;
         }
         else
         {
             TimeCheck check = new TimeCheck();
             check.data = skillData;
-            check.remainTime = Time.realtimeSinceStartup + skillData.duration;
+            check.endTime = Time.realtimeSinceStartup + skillData.duration;
             buffList.Add(skillID, check);
         }
 
@@ -130,9 +130,9 @@ public class PlayerBuff : MonoBehaviour
         this.add_event_magnetic = 0f;
         this.add_event_super = 0f;
 
-        foreach(TimeCheck time in buffList.Values)
+        foreach(TimeCheck check in buffList.Values)
         {
-            Data_SKILL skillData = buffList[time.data.id].data;
+            Data_SKILL skillData = buffList[check.data.id].data;
             this.str += skillData.add_str;
             this.con += skillData.add_con;
             this.addDamage += skillData.add_damage;
@@ -147,7 +147,7 @@ public class PlayerBuff : MonoBehaviour
     {
         public Data_SKILL data;
                 
-        public float remainTime;
+        public float endTime;
     }
 
 }

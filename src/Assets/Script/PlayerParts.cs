@@ -52,14 +52,14 @@ public class PlayerParts : MonoBehaviour
     private void AnimUserTriggerEvent(SmoothMoves.UserTriggerEvent animEvent)
     {
         string animName = animEvent.animationName;
-        string bodyName = animEvent.boneName;
+        string boneName = animEvent.boneName;
 
-        if ("Damaged" == animName && "MagicBall" == bodyName)
+        if ("Damaged" == animName && "MagicBall" == boneName)
         {
             boneAnim.Play("Run");
         }
 
-        if ("Skill" == animName && "MagicBall" == bodyName)
+        if ("Skill" == animName && "MagicBall" == boneName)
         {
             boneAnim.Play("Run");
         }

@@ -84,7 +84,6 @@ public class PlayerSkill : MonoBehaviour
 
         effect_StartSkill.Play();
 
-        float speed = GameManager.instance.gameSpeed;
         Color bgColor = BGManager.instance.currentColor;
 
         GameManager.instance.SetGameSpeedScale(0f);

@@ -4,10 +4,10 @@ using System.IO.Compression;
 
 public static class CompressString {
 
-	public static string Compression( string a ) {
-		return a;
+	public static string Compression( string text ) {
+		return text;
 	}
-	public static string DeCompression(string a) {
-		return a;
+	public static string DeCompression(string text) {
+		return text;
 	}
 }

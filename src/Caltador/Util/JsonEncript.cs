@@ -31,18 +31,18 @@ public class JsonEncript {
 		des.Key = Skey;
 		des.IV  = Skey;
 		
-		MemoryStream encStream  = new MemoryStream();
-		CryptoStream sEncrypt   = new CryptoStream( encStream , des.CreateEncryptor() , CryptoStreamMode.Write );
+		MemoryStream decStream  = new MemoryStream();
+		CryptoStream sDecrypt   = new CryptoStream( decStream , des.CreateEncryptor() , CryptoStreamMode.Write );
 		
 		//인코딩
 		byte[] plindata = System.Text.Encoding.UTF8.GetBytes( p_data.ToCharArray() );
 		
 		//문자열 암호화
-		sEncrypt.Write( plindata, 0, plindata.Length );
-		sEncrypt.FlushFinalBlock();
+		sDecrypt.Write( plindata, 0, plindata.Length );
+		sDecrypt.FlushFinalBlock();
 		
 		//암호화된 문자열을 BAES64 인코딩해서 리턴
-		return Convert.ToBase64String( encStream.ToArray() );
+		return Convert.ToBase64String( decStream.ToArray() );
 	}
 	
 	/// <summary>
@@ -54,17 +54,17 @@ public class JsonEncript {
 		des.Key = Skey;
 		des.IV  = Skey;
 		
-		MemoryStream encStream  = new MemoryStream();
-		CryptoStream sEncrypt   = new CryptoStream( encStream , des.CreateDecryptor() , CryptoStreamMode.Write );
+		MemoryStream decStream  = new MemoryStream();
+		CryptoStream sDecrypt   = new CryptoStream( decStream , des.CreateDecryptor() , CryptoStreamMode.Write );
 		
 		//BASE64 디코딩
 		byte[] cryptdata = System.Convert.FromBase64String( p_data );
 		
 		//문자열 복호화
-		sEncrypt.Write( cryptdata, 0, cryptdata.Length );
-		sEncrypt.FlushFinalBlock();
+		sDecrypt.Write( cryptdata, 0, cryptdata.Length );
+		sDecrypt.FlushFinalBlock();
 		
-		return System.Text.Encoding.UTF8.GetString(encStream.ToArray()) ;
+		return System.Text.Encoding.UTF8.GetString(decStream.ToArray()) ;
 	}
 	
 	

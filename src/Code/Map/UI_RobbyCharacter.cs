@@ -22,17 +22,17 @@ public class UI_RobbyCharacter : MonoBehaviour {
 	}
 
 	public void Init() {
-		int curIndex = 0;
+		int startIndex = 0;
 		int n = 0;
 		foreach( int jobType in DataManager.TABLE_STAT.Keys ) {
 			AddCharacter( jobType );
 			if( PlayerData.curCharacter.job == jobType ) {
-				curIndex = n;
+				startIndex = n;
 			}
 			n++;
 		}
 
-		ChangeCharacter( curIndex, true );
+		ChangeCharacter( startIndex, true );
 	}
 
 	public void AddCharacter( int jobType ) {
@@ -178,8 +178,7 @@ public class UI_RobbyCharacter : MonoBehaviour {
 			Debug.LogError("Character Buy Error item id = " + itemID.ToString() );
 			return null;
 		}
-		Data_ITEM itemData = DataManager.TABLE_ITEM[ itemID ];
-		return itemData;
+		return DataManager.TABLE_ITEM[ itemID ];
 	}
 
 	void updateCharIndicator() {

@@ -9,10 +9,10 @@ using System.Collections.Generic;
 public class CsvReader
 {
     private List<string[]> rowDatas;
-    private int RowIndex = -1;
+    private int rowCount = -1;
     public int rowIndex
     {
-        get { return this.RowIndex; }
+        get { return this.rowCount; }
     }
 
     public List<string[]> LoadCsvFromTextAsset(TextAsset textAsset)
@@ -45,7 +45,7 @@ public class CsvReader
             row++;
         }
 
-        RowIndex = row - 1;
+        rowCount = row - 1;
         rowDatas = results;
         return results;
     }
@@ -73,13 +73,13 @@ public class CsvReader
                     }
                     row++;
                 }
-                RowIndex = row - 1;
+                rowCount = row - 1;
             }
         }
         catch (System.Exception ex)
         {
             Debug.Log(ex.Message);
-            RowIndex = results.Count;
+            rowCount = results.Count;
         }
 
         rowDatas = results;
@@ -88,10 +88,10 @@ public class CsvReader
 
     public string GetString(int row, int col)
     {
-        if (row < 0 || row >= RowIndex) return null;
+        if (row < 0 || row >= rowCount) return null;
         if (col < 0 || col >= rowDatas[row].Length) return null;
 
-        if ((string)rowDatas[row].GetValue(col) == null)
+        if (rowDatas[row][col] == null)
         {
             return string.Empty;
         }

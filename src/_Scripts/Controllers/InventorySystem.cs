@@ -41,8 +41,6 @@ public class InventorySystem
             return;
         }
 
-        Data_ITEM data = DataManager.TABLE_ITEM[int.Parse(itemID)];
-
         if (!itemList.ContainsKey(itemID))
         {
             InvenItem item = new InvenItem();

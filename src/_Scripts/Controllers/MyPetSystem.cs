@@ -153,15 +153,15 @@ public class MyPetSystem
     }
 
     //-----------------------------------------
-    public Data_PET GetPetData(int petSN)
+    public Data_PET GetPetData(int petID)
     {
-        if (!DataManager.TABLE_PET.ContainsKey(petSN))
+        if (!DataManager.TABLE_PET.ContainsKey(petID))
         {
-            Debug.LogError("PetSystem Error GetPetData id " + petSN);
+            Debug.LogError("PetSystem Error GetPetData id " + petID);
             return null;
         }
 
-        return DataManager.TABLE_PET[petSN];
+        return DataManager.TABLE_PET[petID];
     }
 
     //-----------------------------------------

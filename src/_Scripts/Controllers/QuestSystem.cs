@@ -108,11 +108,11 @@ public class QuestSystem
     }
 
     //--------------------------------    
-    public void OnMonsterKillList(Dictionary<int, StringNumber> monsterID,
+    public void OnMonsterKillList(Dictionary<int, StringNumber> monsterKills,
                                     Action<Quest_Running> onRunningEvent,
                                     Action<int> onCompleteEvent)
     {
-        foreach (KeyValuePair<int, StringNumber> item in monsterID)
+        foreach (KeyValuePair<int, StringNumber> item in monsterKills)
         {
             OnMonsterKill(item.Key, item.Value.GetInt(), onRunningEvent, onCompleteEvent);
         }
@@ -166,11 +166,11 @@ public class QuestSystem
     }
 
     //--------------------------------
-    public void OnItemGetList(Dictionary<int, int> itemID,
+    public void OnItemGetList(Dictionary<int, int> itemCounts,
                                 Action<Quest_Running> onRunningEvent,
                                 Action<int> onCompleteEvent)
     {
-        foreach (KeyValuePair<int, int> item in itemID)
+        foreach (KeyValuePair<int, int> item in itemCounts)
         {
             OnItemGet(item.Key, item.Value, onRunningEvent, onCompleteEvent);
         }

@@ -56,8 +56,7 @@ public class SkillSystem
             return null;
         }
 
-        Data_SKILL skillData = DataManager.TABLE_SKILL[nSkillID][nSkillLV];
-        return skillData;
+        return DataManager.TABLE_SKILL[nSkillID][nSkillLV];
     }
 
     //-----------------------------------------
@@ -89,8 +88,6 @@ public class SkillSystem
             Debug.LogError("SkillSystem->AddSkill : Error skill ID : " + skillID + " LV : " + lv);
             return;
         }
-
-        Data_SKILL skillData = DataManager.TABLE_SKILL[nSkillID][lv];
 
         if (!skillList.ContainsKey(skillID))
         {

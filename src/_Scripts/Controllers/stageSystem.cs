@@ -161,9 +161,7 @@ public class StageSystem
     //------------------    
     public bool IsOpenCategory(int categoryNum)
     {
-        bool isOpen = true;
-
-        return isOpen == stageList.ContainsKey(categoryNum.ToString());
+        return stageList.ContainsKey(categoryNum.ToString());
     }
 
     //------------------

@@ -117,9 +117,9 @@ public class Character
 	}
 
 	public void CalcLV() {
-		foreach(var temp in DataManager.TABLE_LV.Values) {
-			if(temp.exp > exp) {
-				lv = temp.lv-1;
+		foreach(var lvData in DataManager.TABLE_LV.Values) {
+			if(lvData.exp > exp) {
+				lv = lvData.lv-1;
 				break;
 			}
 		}
@@ -170,13 +170,13 @@ public class Character
 		if(!DataManager.TABLE_ITEM.ContainsKey(itemID)) {
 			return;
 		}
-		Data_ITEM_EQUIP temp1 = DataManager.TABLE_ITEM_EQUIP[itemID];
-		if(temp1 == null) {
+		Data_ITEM_EQUIP equipData = DataManager.TABLE_ITEM_EQUIP[itemID];
+		if(equipData == null) {
 			return;
 		}
 
-		Data_ITEM temp = DataManager.TABLE_ITEM[itemID];
-		if(temp == null) {
+		Data_ITEM itemData = DataManager.TABLE_ITEM[itemID];
+		if(itemData == null) {
 			return;
 		}
 
@@ -187,28 +187,28 @@ public class Character
 		}
 
 		// 강화
-		if(DataManager.TABLE_ITEM_ENCHANT.ContainsKey(temp1.equiptype)) {
-			if(DataManager.TABLE_ITEM_ENCHANT[temp1.equiptype].ContainsKey(invenData.enchantCnt)) {
-				Data_ITEM_ENCHANT enchantStat = DataManager.TABLE_ITEM_ENCHANT[temp1.equiptype][invenData.enchantCnt];
+		if(DataManager.TABLE_ITEM_ENCHANT.ContainsKey(equipData.equiptype)) {
+			if(DataManager.TABLE_ITEM_ENCHANT[equipData.equiptype].ContainsKey(invenData.enchantCnt)) {
+				Data_ITEM_ENCHANT enchantStat = DataManager.TABLE_ITEM_ENCHANT[equipData.equiptype][invenData.enchantCnt];
 				_stat_con += enchantStat.add_con;
 				_stat_str += enchantStat.add_str;
 			}
 		}
 
-		if (temp1.attackSpeed > 0) {
-			_stat_attackSpeed = temp1.attackSpeed;
+		if (equipData.attackSpeed > 0) {
+			_stat_attackSpeed = equipData.attackSpeed;
 		}
-		if (temp1.knockback > 0) {
-			_stat_knockback += temp1.knockback;
+		if (equipData.knockback > 0) {
+			_stat_knockback += equipData.knockback;
 		}
-		if(temp1.piercingChance > 0) {
-			_stat_piercingChance += temp1.piercingChance;
+		if(equipData.piercingChance > 0) {
+			_stat_piercingChance += equipData.piercingChance;
 		}
-		_stat_con += temp1.add_con;
-		_stat_str += temp1.add_str;
-		_stat_maxHp += temp1.add_maxHp;
-		_stat_event_magnetic += temp1.event_magnetic;   // 자석
-		_stat_event_super += temp1.event_super;    //슈퍼버서크
+		_stat_con += equipData.add_con;
+		_stat_str += equipData.add_str;
+		_stat_maxHp += equipData.add_maxHp;
+		_stat_event_magnetic += equipData.event_magnetic;   // 자석
+		_stat_event_super += equipData.event_super;    //슈퍼버서크
 	}
 
 
@@ -223,9 +223,9 @@ public class Character
 	}
 
 	private void CalcPassive() {
-		foreach(Skill skilltemp in PlayerData.curCharacter.skillSystem.skillList.Values)
+		foreach(Skill skill in PlayerData.curCharacter.skillSystem.skillList.Values)
 		{
-			Data_SKILL skillinfo = PlayerData.curCharacter.skillSystem.GetSkillData(skilltemp.id, skilltemp.lv);
+			Data_SKILL skillinfo = PlayerData.curCharacter.skillSystem.GetSkillData(skill.id, skill.lv);
 			if (skillinfo == null) continue;
 			
 			if (skillinfo.type != (int) SkillSystem.TYPE_SKILL.PASSIVE)

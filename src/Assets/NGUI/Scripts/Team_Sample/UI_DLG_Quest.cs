@@ -35,8 +35,6 @@ public class UI_DLG_Quest : MonoBehaviour {
 		
 		if( scrollGrid.transform.childCount == 0 )
 		{
-			int curJob = PlayerData.curCharacter.job;
-
 			foreach( Quest_Running running in PlayerData.quest.runningList.Values ) {
 
 				if( DataManager.TABLE_QUEST.ContainsKey( running.id ) == false )

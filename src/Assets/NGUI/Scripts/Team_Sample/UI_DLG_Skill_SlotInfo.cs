@@ -80,17 +80,17 @@ public class UI_DLG_Skill_SlotInfo : MonoBehaviour {
 
 		skill_id			= _skill_id;
 
-		int nextNum			= 1;
-		int curNum			= 0;
+		int nextLv			= 1;
+		int curLv			= 0;
 
 		if( PlayerData.curCharacter.skillSystem.IsExist( _skill_id.ToString() ) ) {
 
 			curSkillData	= PlayerData.curCharacter.skillSystem.GetSkillData( skill_id );
-			curNum			= curSkillData.lv;
-			nextNum			= curNum + 1;
+			curLv			= curSkillData.lv;
+			nextLv			= curLv + 1;
 
 			string skillTypeColor		= getSkillNameColor();
-			skillName_control.text		= skillTypeColor + "LV." + curNum + " " + DataManager.GetString( "IDS_SKILLNAME_" + skill_id.ToString() );
+			skillName_control.text		= skillTypeColor + "LV." + curLv + " " + DataManager.GetString( "IDS_SKILLNAME_" + skill_id.ToString() );
 
 			slotBG_control.color		= Color.white;
 
@@ -113,10 +113,10 @@ public class UI_DLG_Skill_SlotInfo : MonoBehaviour {
 
 
 		// Learn Button
-		if( DataManager.TABLE_SKILL[ skill_id ].ContainsKey( nextNum ) )
+		if( DataManager.TABLE_SKILL[ skill_id ].ContainsKey( nextLv ) )
 		{
 			learnButton_control.SetActiveRecursively( true );
-			nextSkillData					= DataManager.TABLE_SKILL[ skill_id ][ nextNum ];
+			nextSkillData					= DataManager.TABLE_SKILL[ skill_id ][ nextLv ];
 
 			learnPrice_control.text			= string.Format( "{0:#,##0}", nextSkillData.price );
 		}
@@ -135,7 +135,7 @@ public class UI_DLG_Skill_SlotInfo : MonoBehaviour {
 		if( curSkillData.type == 2 ) {
 			color								= "[0090FF]";
 		}
-		else if( curSkillData.type == 3 ) {
+		else if( curSkillData.type == (int)SkillSystem.TYPE_SKILL.PASSIVE ) {
 			color								= "[00FF00]";
 		}
 
@@ -190,7 +190,7 @@ public class UI_DLG_Skill_SlotInfo : MonoBehaviour {
 				str				+= "\n";
 			}  
 		}
-		else if( curSkillData.type == 3 ) //! 패시브
+		else if( curSkillData.type == (int)SkillSystem.TYPE_SKILL.PASSIVE ) //! 패시브
 		{
 			if( curSkillData.add_str > 0 ) {
 				str				+= DataManager.GetString( "IDS_STAT_STR" ) + " +" + curSkillData.add_str;

@@ -33,9 +33,7 @@ public class LocalSaveObject<T> where T : new() {
 		Debug.Log("Load " + _savePath);
 		string compressString = FileLoader.LoadFile(_savePath, _useEncrypt);
 		string orgString = CompressString.DeCompression(compressString);
-		T retObj = JsonFx.Json.JsonReader.Deserialize<T>(orgString);
-		
-		return retObj;
+		return JsonFx.Json.JsonReader.Deserialize<T>(orgString);
 	}
 
 	public bool IsExist()

@@ -37,7 +37,7 @@ public class LoadingScene : MonoBehaviour {
 		{
 			if(actNpcList.Length > (UI_DLG_StartGame.STAGE_CATEGORY - 1))
 			{
-				GameObject npc = actNpcList.GetValue(UI_DLG_StartGame.STAGE_CATEGORY - 1) as GameObject;
+				GameObject npc = actNpcList[UI_DLG_StartGame.STAGE_CATEGORY - 1];
 				if(null != npc) npc.SetActive(true);				
 			}		
 		}

@@ -33,15 +33,15 @@ public class UI_PlayerInfo : MonoBehaviour {
 	public void UpdateHP(int cur , int max) {
 		
 		
-		float _current = (float)cur / (float)max;
-		this.hpConrol.sliderValue = _current;
+		float _rate = (float)cur / (float)max;
+		this.hpConrol.sliderValue = _rate;
 		this.hpTextControl.text =  cur.ToString() + "/" + max.ToString();
 		
 	}
 	public void UpdateSP(int cur , int max) {
 		
-		float _current = (float)cur / (float)max;
-		this.spControl.sliderValue = _current;
+		float _rate = (float)cur / (float)max;
+		this.spControl.sliderValue = _rate;
 		this.spTextControl.text = cur.ToString() + "/" + max.ToString();
 		
 	}

@@ -129,7 +129,7 @@ public class Pet : BattleUnit
                     continue;
                 }
                 DropItem dropItem = col.gameObject.GetComponent<DropItem>();
-                if( (int)dropItem.dropItemType != (int)DropItemGenerator.Type.Coin_10 &&
+                if( dropItem.dropItemType != DropItemGenerator.Type.Coin_10 &&
                     dropItem.dropItemType != DropItemGenerator.Type.Coin_100 )
                 {
                     continue;

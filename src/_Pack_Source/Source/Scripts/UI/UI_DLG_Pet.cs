@@ -76,7 +76,6 @@ public class UI_DLG_Pet : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 		TransformUtils.RemoveAllChild( scrollGrid.gameObject );
 		
-		int characterJob = PlayerData.curCharacter.job;
 		slotIncubator.transform.parent              = scrollGrid.transform;
 		slotIncubator.transform.localPosition       = Vector3.zero;
 		slotIncubator.transform.localScale          = slotEggPrefab.transform.localScale;

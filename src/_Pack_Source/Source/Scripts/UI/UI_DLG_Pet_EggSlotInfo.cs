@@ -85,10 +85,10 @@ public class UI_DLG_Pet_EggSlotInfo : MonoBehaviour
 	{
 		// 부화까지 시간을 계산
 		System.TimeSpan elapsedTime = System.DateTime.Now - System.DateTime.Parse( eggInfo.startIncubatingDate );
-		float remainTen = MyEggSystem.INCUBATING_TIME_GRADE[eggInfo.grade-1];
+		float incubatingMinutes = MyEggSystem.INCUBATING_TIME_GRADE[eggInfo.grade-1];
 		
 		// 남은 시간을 계산
-		System.TimeSpan incubatingTime = System.TimeSpan.FromMinutes( remainTen );
+		System.TimeSpan incubatingTime = System.TimeSpan.FromMinutes( incubatingMinutes );
 		System.TimeSpan remainTime = incubatingTime - elapsedTime;
 		if ( remainTime < System.TimeSpan.Zero ) remainTime = System.TimeSpan.Zero;
 		

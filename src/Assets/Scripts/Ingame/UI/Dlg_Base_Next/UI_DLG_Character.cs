@@ -36,7 +36,7 @@ public class UI_DLG_Character : MonoBehaviour {
 			
 			foreach( KeyValuePair<int , Dictionary<int, Data_SKILL>> _kv in DataManager.TABLE_SKILL ) {
 				if((_kv.Value[1].limit_job==0) || (_kv.Value[1].limit_job==_curJob)) {
-					if(_kv.Value[1].type == 3) {
+					if(_kv.Value[1].type == (int)SkillSystem.TYPE_SKILL.PASSIVE) {
 						_skillList.Add( _kv.Key );
 					}
 				}

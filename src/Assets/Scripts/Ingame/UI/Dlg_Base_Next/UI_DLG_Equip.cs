@@ -64,15 +64,15 @@ public class UI_DLG_Equip : MonoBehaviour {
 	}
 	
 	private void OnEquipChange_Weapon() {
-		UI_DLG_EquipChange.instance.Show( 1 );
+		UI_DLG_EquipChange.instance.Show( (int)EQUIP_TYPE.WEAPON );
 	}
 	private void OnEquipChange_Armor() {
-		UI_DLG_EquipChange.instance.Show( 3 );
+		UI_DLG_EquipChange.instance.Show( (int)EQUIP_TYPE.BODY );
 	}
 	private void OnEquipChange_Ring() {
-		UI_DLG_EquipChange.instance.Show( 6 );
+		UI_DLG_EquipChange.instance.Show( (int)EQUIP_TYPE.RING );
 	}
 	private void OnEquipChange_Amulet() {
-		UI_DLG_EquipChange.instance.Show( 7 );
+		UI_DLG_EquipChange.instance.Show( (int)EQUIP_TYPE.AMULET );
 	}
 }

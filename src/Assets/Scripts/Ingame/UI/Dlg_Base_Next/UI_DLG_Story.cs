@@ -32,9 +32,9 @@ public class UI_DLG_Story : MonoBehaviour {
 	}
 	
 	public void UpdateUI() {
-		int _id = PlayerData.curCharacter.job;
-		characterName_control.text = DataManager.GetString("IDS_CHARACTER_NAME_JOB_" + _id.ToString());
-		characterStory_control.text = DataManager.GetString("IDS_CHARACTER_STORY_JOB_" + _id.ToString());	
+		int job = PlayerData.curCharacter.job;
+		characterName_control.text = DataManager.GetString("IDS_CHARACTER_NAME_JOB_" + job.ToString());
+		characterStory_control.text = DataManager.GetString("IDS_CHARACTER_STORY_JOB_" + job.ToString());	
 	}
 	
 }

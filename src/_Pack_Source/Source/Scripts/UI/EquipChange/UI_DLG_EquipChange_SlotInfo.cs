@@ -35,13 +35,13 @@ public class UI_DLG_EquipChange_SlotInfo : MonoBehaviour {
             return;
         }
 
-        if ( itemEquipData.equiptype == 1 ) {
+        if ( itemEquipData.equiptype == (int)EQUIP_TYPE.WEAPON ) {
             PlayerData.curCharacter.slot_weapon = item_id;
-        } else if ( itemEquipData.equiptype == 3 ) {
+        } else if ( itemEquipData.equiptype == (int)EQUIP_TYPE.BODY ) {
             PlayerData.curCharacter.slot_body = item_id;
-        } else if ( itemEquipData.equiptype == 6 ) {
+        } else if ( itemEquipData.equiptype == (int)EQUIP_TYPE.RING ) {
             PlayerData.curCharacter.slot_ring = item_id;
-        } else if ( itemEquipData.equiptype == 7 ) {
+        } else if ( itemEquipData.equiptype == (int)EQUIP_TYPE.AMULET ) {
             PlayerData.curCharacter.slot_amulet = item_id;
         }
         UI_DLG_Equip.instance.UpdateUI_EquipSlot();
@@ -162,7 +162,7 @@ public class UI_DLG_EquipChange_SlotInfo : MonoBehaviour {
         }
 
         // 장착 슬롯
-        if ( itemEquipData.equiptype == 1 ) {
+        if ( itemEquipData.equiptype == (int)EQUIP_TYPE.WEAPON ) {
             if ( itemInven != null )
                 wearButton_control.gameObject.SetActive( item_id != PlayerData.curCharacter.slot_weapon );
             useImg_control.gameObject.SetActive( item_id == PlayerData.curCharacter.slot_weapon );
@@ -172,7 +172,7 @@ public class UI_DLG_EquipChange_SlotInfo : MonoBehaviour {
                 slotBG_control.color = Color.gray;
             }
 
-        } else if ( itemEquipData.equiptype == 3 ) {
+        } else if ( itemEquipData.equiptype == (int)EQUIP_TYPE.BODY ) {
             if ( itemInven != null )
                 wearButton_control.gameObject.SetActive( item_id != PlayerData.curCharacter.slot_body );
             useImg_control.gameObject.SetActive( item_id == PlayerData.curCharacter.slot_body );
@@ -181,7 +181,7 @@ public class UI_DLG_EquipChange_SlotInfo : MonoBehaviour {
             } else {
                 slotBG_control.color = Color.gray;
             }
-        } else if ( itemEquipData.equiptype == 6 ) {
+        } else if ( itemEquipData.equiptype == (int)EQUIP_TYPE.RING ) {
             if ( itemInven != null )
                 wearButton_control.gameObject.SetActive( item_id != PlayerData.curCharacter.slot_ring );
             useImg_control.gameObject.SetActive( item_id == PlayerData.curCharacter.slot_ring );
@@ -190,7 +190,7 @@ public class UI_DLG_EquipChange_SlotInfo : MonoBehaviour {
             } else {
                 slotBG_control.color = Color.gray;
             }
-        } else if ( itemEquipData.equiptype == 7 ) {
+        } else if ( itemEquipData.equiptype == (int)EQUIP_TYPE.AMULET ) {
             if ( itemInven != null )
                 wearButton_control.gameObject.SetActive( item_id != PlayerData.curCharacter.slot_amulet );
             useImg_control.gameObject.SetActive( item_id == PlayerData.curCharacter.slot_amulet );
@@ -210,13 +210,13 @@ public class UI_DLG_EquipChange_SlotInfo : MonoBehaviour {
             // 인벤에 없음
             if ( itemData.price_gMoney > 0 ) {
                 priceIcon_control.spriteName = "gMoney";
-                priceText_control.text = string.Format( "{0:#,##0}", itemData.price_gMoney ).ToString();
+                priceText_control.text = string.Format( "{0:#,##0}", itemData.price_gMoney );
             } else if ( itemData.price_cMoney > 0 ) {
                 priceIcon_control.spriteName = "cMoney";
-                priceText_control.text = string.Format( "{0:#,##0}", itemData.price_cMoney ).ToString();
+                priceText_control.text = string.Format( "{0:#,##0}", itemData.price_cMoney );
             } else if ( itemData.price_sMoney > 0 ) {
                 priceIcon_control.spriteName = "sMoney";
-                priceText_control.text = string.Format( "{0:#,##0}", itemData.price_sMoney ).ToString();
+                priceText_control.text = string.Format( "{0:#,##0}", itemData.price_sMoney );
             }
         } else {
             // 인벤에 있음
@@ -249,10 +249,10 @@ public class UI_DLG_EquipChange_SlotInfo : MonoBehaviour {
                 buyButtonText_control.text = DataManager.GetString( "IDS_ENCHANT" );
                 if ( nextEnchantData.price_cMoney > 0 ) {
                     priceIcon_control.spriteName = "cMoney";
-                    priceText_control.text = string.Format( "{0:#,##0}", nextEnchantData.price_cMoney ).ToString();
+                    priceText_control.text = string.Format( "{0:#,##0}", nextEnchantData.price_cMoney );
                 } else {
                     priceIcon_control.spriteName = "gMoney";
-                    priceText_control.text = string.Format( "{0:#,##0}", nextEnchantData.price_gMoney ).ToString();
+                    priceText_control.text = string.Format( "{0:#,##0}", nextEnchantData.price_gMoney );
                 }
             }
         }
@@ -281,56 +281,56 @@ public class UI_DLG_EquipChange_SlotInfo : MonoBehaviour {
     }
 
     private string getItemDesc() {
-        StringMerge toString = new StringMerge();
+        StringMerge desc = new StringMerge();
 
-        toString += "[FFFF00]";
+        desc += "[FFFF00]";
 
-        if ( itemEquipData.equiptype == 1 ) {
-            toString += DataManager.GetString( "IDS_STAT_STR" ) + " +" + itemEquipData.add_str.ToString();
-            toString += "\n";
-            toString += DataManager.GetString( "IDS_STAT_KNOCKBACK" ) + " +" + itemEquipData.knockback.ToString() + "m";
-            toString += "\n";
-            toString += DataManager.GetString( "IDS_STAT_ATT_SPEED" ) + " " + itemEquipData.attackSpeed.ToString();
-        } else if ( itemEquipData.equiptype == 3 ) {
-            toString += DataManager.GetString( "IDS_STAT_CON" ) + " +" + itemEquipData.add_con.ToString();
-            toString += "\n";
-            toString += DataManager.GetString( "IDS_STAT_HP" ) + " +" + itemEquipData.add_maxHp.ToString();
-        } else if ( itemEquipData.equiptype == 6 ) {
-            toString += DataManager.GetString( "IDS_STAT_CON" ) + " +" + itemEquipData.add_con.ToString();
-            toString += "\n";
-            toString += DataManager.GetString( "IDS_STAT_STR" ) + " +" + itemEquipData.add_str.ToString();
-            toString += "\n";
-            toString += DataManager.GetString( "IDS_STAT_HP" ) + " +" + itemEquipData.add_maxHp.ToString();
-        } else if ( itemEquipData.equiptype == 7 ) {
-            toString += DataManager.GetString( "IDS_STAT_PIERCING" ) + " +%" + itemEquipData.piercingChance.ToString();
-            toString += "\n";
-            toString += DataManager.GetString( "IDS_STAT_MAGNETIC" ) + " " + itemEquipData.event_magnetic.ToString();
-            toString += "\n";
-            toString += DataManager.GetString( "IDS_STAT_SUPER" ) + " " + itemEquipData.event_super.ToString();
+        if ( itemEquipData.equiptype == (int)EQUIP_TYPE.WEAPON ) {
+            desc += DataManager.GetString( "IDS_STAT_STR" ) + " +" + itemEquipData.add_str.ToString();
+            desc += "\n";
+            desc += DataManager.GetString( "IDS_STAT_KNOCKBACK" ) + " +" + itemEquipData.knockback.ToString() + "m";
+            desc += "\n";
+            desc += DataManager.GetString( "IDS_STAT_ATT_SPEED" ) + " " + itemEquipData.attackSpeed.ToString();
+        } else if ( itemEquipData.equiptype == (int)EQUIP_TYPE.BODY ) {
+            desc += DataManager.GetString( "IDS_STAT_CON" ) + " +" + itemEquipData.add_con.ToString();
+            desc += "\n";
+            desc += DataManager.GetString( "IDS_STAT_HP" ) + " +" + itemEquipData.add_maxHp.ToString();
+        } else if ( itemEquipData.equiptype == (int)EQUIP_TYPE.RING ) {
+            desc += DataManager.GetString( "IDS_STAT_CON" ) + " +" + itemEquipData.add_con.ToString();
+            desc += "\n";
+            desc += DataManager.GetString( "IDS_STAT_STR" ) + " +" + itemEquipData.add_str.ToString();
+            desc += "\n";
+            desc += DataManager.GetString( "IDS_STAT_HP" ) + " +" + itemEquipData.add_maxHp.ToString();
+        } else if ( itemEquipData.equiptype == (int)EQUIP_TYPE.AMULET ) {
+            desc += DataManager.GetString( "IDS_STAT_PIERCING" ) + " +%" + itemEquipData.piercingChance.ToString();
+            desc += "\n";
+            desc += DataManager.GetString( "IDS_STAT_MAGNETIC" ) + " " + itemEquipData.event_magnetic.ToString();
+            desc += "\n";
+            desc += DataManager.GetString( "IDS_STAT_SUPER" ) + " " + itemEquipData.event_super.ToString();
         }
 
         if ( curEnchantData != null ) {
-            toString += "[00FF00]";
-            toString += "\n";
-            toString += DataManager.GetString( "IDS_STAT_ENCHANT" );
-            toString += "\n";
+            desc += "[00FF00]";
+            desc += "\n";
+            desc += DataManager.GetString( "IDS_STAT_ENCHANT" );
+            desc += "\n";
 
-            toString += getEnchantString( curEnchantData );
+            desc += getEnchantString( curEnchantData );
         }
 
-        return toString.text;
+        return desc.text;
     }
 
     private string getEnchantString( Data_ITEM_ENCHANT data ) {
-        StringMerge temp = new StringMerge();
+        StringMerge enchantStr = new StringMerge();
         if ( data.add_con > 0 ) {
-            temp += DataManager.GetString( "IDS_STAT_CON" ) + " +" + data.add_con.ToString();
-            if ( data.add_str > 0 ) temp += "," ;
+            enchantStr += DataManager.GetString( "IDS_STAT_CON" ) + " +" + data.add_con.ToString();
+            if ( data.add_str > 0 ) enchantStr += "," ;
         }
         if ( data.add_str > 0 ) {
-            temp += DataManager.GetString( "IDS_STAT_STR" ) + " +" + data.add_str.ToString();
+            enchantStr += DataManager.GetString( "IDS_STAT_STR" ) + " +" + data.add_str.ToString();
         }
 
-        return temp.text;
+        return enchantStr.text;
     }
 }

@@ -156,8 +156,7 @@ public class UI_DLG_StartGame : MonoBehaviour
 		if ( -1 < selected_playItemType )
 		{
 			itemPrice_control.text 		= itemList[selected_playItemType].itemData.price_gMoney.ToString();
-			string strDesc 				= DataManager.GetString( "IDS_PLAYITEM_DESC_" + selected_playItemType.ToString() );
-			itemDesc_control.text 		= strDesc;
+			itemDesc_control.text 		= DataManager.GetString( "IDS_PLAYITEM_DESC_" + selected_playItemType.ToString() );
 			itemPriceIcon_control.gameObject.SetActive( true );
 			
 			// 사용버튼 상태 표시

@@ -193,9 +193,7 @@ public class DropItemGenerator : MonoBehaviour
 
     void createDropItem(NPC destroyNPC, Type dropItemType)
     {
-        GameObject dropItem = null;
-        
-        dropItem = pop_DropItem((int)dropItemType);
+        GameObject dropItem = pop_DropItem((int)dropItemType);
 
 
         int posIndex = UnityEngine.Random.Range(0, BGManager.instance.posList.Length);

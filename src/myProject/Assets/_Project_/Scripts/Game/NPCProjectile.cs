@@ -27,13 +27,13 @@ public class NPCProjectile : MonoBehaviour
 
 
         Vector3 pos = transform.position;
-        float m = Time.deltaTime * 10.0f * GameManager.instance.gameSpeed;
+        float delta = Time.deltaTime * 10.0f * GameManager.instance.gameSpeed;
 
-        pos.x -= m;
+        pos.x -= delta;
         transform.position = pos;
 
 
-        curRange += m;    // 투시체가 고정된 Range까지 가면 사라짐 (주의: 임시처리 방법임)
+        curRange += delta;    // 투시체가 고정된 Range까지 가면 사라짐 (주의: 임시처리 방법임)
 
         if (curRange > range && null != parent)
         {

@@ -116,7 +116,7 @@ public class UI_DLG_Result : MonoBehaviour
 		this.transform.localScale	 = Vector3.zero;
 		iTween.ScaleTo( this.gameObject, Vector3.one, 0.5f );
 
-		float score		 = ( float )PlayStatus.GetScore();
+		float score		 = PlayStatus.GetScore();
 		float scoreAdd	 = score / 100;
 		float scoreCur	 = 0.0f;
 		for ( int i = 0; i < 100; ++i )
@@ -134,10 +134,10 @@ public class UI_DLG_Result : MonoBehaviour
 		if ( !Application.isEditor )
 		{
 			if ( PlayerData.curCharacter.lv < 11 )
-				HeyzapLib.submitScore( ( score ).ToString(), score.ToString(), "fUu" );
+				HeyzapLib.submitScore( score.ToString(), score.ToString(), "fUu" );
 			else
 			if ( PlayerData.curCharacter.lv < 50 )
-				HeyzapLib.submitScore( ( score ).ToString(), score.ToString(), "fce" );
+				HeyzapLib.submitScore( score.ToString(), score.ToString(), "fce" );
 		}
 
 		button_goToNext.SetActiveRecursively( true );

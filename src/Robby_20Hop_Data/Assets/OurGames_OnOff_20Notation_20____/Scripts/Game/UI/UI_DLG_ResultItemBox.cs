@@ -94,7 +94,7 @@ public class UI_DLG_ResultItemBox : MonoBehaviour
 
 
 		curHitCount++;
-		if ( curHitCount == 10 )
+		if ( curHitCount == totalHitCount )
 		{
 			curHitCount = 0;
 			itemCountCur--;

@@ -43,7 +43,6 @@ public class UI_DLG_ResultQuest : MonoBehaviour
 
 	IEnumerator		   showCompleteList()
 	{
-		int characterJob	 = PlayerData.curCharacter.job;
 		for ( int i = 0; i < completeList.Count; ++i )
 		{
 			int questID	 = completeList[ i ];

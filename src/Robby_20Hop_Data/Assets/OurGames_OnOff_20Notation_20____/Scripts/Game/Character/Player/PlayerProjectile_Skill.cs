@@ -87,19 +87,19 @@ public class PlayerProjectile_Skill : MonoBehaviour
 	{
 		if ( col.gameObject.tag == "NPC" )
 		{
-			int npcID	 = 0;
+			int npcHash	 = 0;
 			if ( null != col.gameObject.GetComponent< NPC >() )
-				npcID	 = col.gameObject.GetComponent< NPC >().GetHashCode();
+				npcHash	 = col.gameObject.GetComponent< NPC >().GetHashCode();
 			else if ( null != col.gameObject.GetComponent< BossNPC >() )
-				npcID	 = col.gameObject.GetComponent< BossNPC >().GetHashCode();
+				npcHash	 = col.gameObject.GetComponent< BossNPC >().GetHashCode();
 			
 			if ( checkOverap )
 			{
-				if ( hitNPCList.Contains( npcID ) )
+				if ( hitNPCList.Contains( npcHash ) )
 					return;
 			}
 
-			hitNPCList.Add( npcID );
+			hitNPCList.Add( npcHash );
 			GameManager.player.OnNPCHit( col.gameObject, skillID );
 		}
 	}

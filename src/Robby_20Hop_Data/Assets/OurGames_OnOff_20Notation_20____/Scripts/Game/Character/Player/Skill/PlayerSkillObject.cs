@@ -7,7 +7,7 @@ public class PlayerSkillObject : MonoBehaviour
 
 	public void		   Shot( int skillLV )
 	{
-		lvList[ skillLV - 1 ].gameObject.active	 = true;
+		lvList[ skillLV - 1 ].active	 = true;
 		lvList[ skillLV - 1 ].transform.parent	 = this.transform;
 
 		lvList[ skillLV - 1 ].transform.position	 = GameManager.player.projectileStartPos.position;
