@@ -169,9 +169,10 @@ public class RuleTests : GameTest
 		GameObject unit = new GameObject("Unit");
 		unit.SetActive(false);
 		BattleUnit shooter = unit.AddComponent<BattleUnit>();
-		shooter.projectileList = new[] { new GameObject("NPCShot"), new GameObject("PlayerShot") };
+		shooter.projectileList = new[] { new GameObject("NPCShot"), new GameObject("PlayerShot"), new GameObject("PetShot") };
 		shooter.projectileList[0].AddComponent<NPCProjectile>();
 		shooter.projectileList[1].AddComponent<PlayerProjectile>().id = 1;
+		shooter.projectileList[2].AddComponent<PetProjectile>();
 		foreach (GameObject shot in shooter.projectileList)
 			shot.transform.parent = prefabs.transform;
 		unit.SetActive(true);
@@ -187,15 +188,18 @@ public class RuleTests : GameTest
 		// a shot started again before its three seconds are up lives three seconds from the new start
 		NPCProjectile npcShot = shooter.getProjectile(0).GetComponent<NPCProjectile>();
 		PlayerProjectile playerShot = shooter.getProjectile(1).GetComponent<PlayerProjectile>();
+		PetProjectile petShot = shooter.getProjectile(2).GetComponent<PetProjectile>();
 		npcShot.AttackStart(shooter, 0, 1000);
 		playerShot.AttackStart(shooter, 0, 1000);
+		petShot.AttackStart(shooter, 0, 1000);
 		Engine.Run(2);
 		npcShot.AttackStart(shooter, 0, 1000);
 		playerShot.AttackStart(shooter, 0, 1000);
+		petShot.AttackStart(shooter, 0, 1000);
 		Engine.Run(2);
-		Assert.True(npcShot.gameObject.activeSelf && playerShot.gameObject.activeSelf);
+		Assert.True(npcShot.gameObject.activeSelf && playerShot.gameObject.activeSelf && petShot.gameObject.activeSelf);
 		Engine.Run(1.5f);
-		Assert.False(npcShot.gameObject.activeSelf || playerShot.gameObject.activeSelf);
+		Assert.False(npcShot.gameObject.activeSelf || playerShot.gameObject.activeSelf || petShot.gameObject.activeSelf);
 	}
 
 	[Fact]

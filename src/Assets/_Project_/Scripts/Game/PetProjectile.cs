@@ -55,7 +55,7 @@ public class PetProjectile : MonoBehaviour
         
 
         StopCoroutine("timeout");
-        StartCoroutine(timeout());
+        StartCoroutine("timeout");
     }
 
     IEnumerator timeout()
