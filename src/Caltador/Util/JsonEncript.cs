@@ -31,18 +31,18 @@ public class JsonEncript {
 		des.Key = Skey;
 		des.IV  = Skey;
 		
-		MemoryStream decStream  = new MemoryStream();
-		CryptoStream sDecrypt   = new CryptoStream( decStream , des.CreateEncryptor() , CryptoStreamMode.Write );
+		MemoryStream encStream  = new MemoryStream();
+		CryptoStream sEncrypt   = new CryptoStream( encStream , des.CreateEncryptor() , CryptoStreamMode.Write );
 		
 		//인코딩
 		byte[] plindata = System.Text.Encoding.UTF8.GetBytes( p_data.ToCharArray() );
 		
 		//문자열 암호화
-		sDecrypt.Write( plindata, 0, plindata.Length );
-		sDecrypt.FlushFinalBlock();
+		sEncrypt.Write( plindata, 0, plindata.Length );
+		sEncrypt.FlushFinalBlock();
 		
 		//암호화된 문자열을 BAES64 인코딩해서 리턴
-		return Convert.ToBase64String( decStream.ToArray() );
+		return Convert.ToBase64String( encStream.ToArray() );
 	}
 	
 	/// <summary>
